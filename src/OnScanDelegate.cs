@@ -1,0 +1,2 @@
+/** Delegate for scan events */
+public delegate void OnScanDelegate (AstarPath script);

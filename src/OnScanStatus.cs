@@ -1,0 +1,4 @@
+using Pathfinding;
+
+/** Called during every #AstarPath.Scan. */
+public delegate void OnScanStatus(Progress progress);

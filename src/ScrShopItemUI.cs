@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScrShopItemUI : MonoBehaviour
+{
+    public UILabel priceLbl;
+    public UILabel itemCountLbl;
+}
