@@ -126,8 +126,8 @@ public class ScrChracterManager : MonoBehaviour
         carsCategory[model].model.gameObject.SetActive(true);
         carsCategory[model].model.GetComponent<ScrCarController>().Reset();
         currentCar = carsCategory[model].model;
-        // lastSelectedCar is a deep copy, so ShowCurrentCarInGarage's reference comparison never
-        // matches a car chosen here.
+        // lastSelectedCar is a deep copy that keeps the model, so ShowCurrentCarInGarage finds it
+        // by its model.
         lastSelectedCar = carsCategory[model].deepCopy();
         ScrGuiManager.instance.inGameCamera.GetComponent<ScrCameraController>().target = currentCar.GetComponent<ScrCarController>().car.transform;
 
@@ -194,14 +194,13 @@ public class ScrChracterManager : MonoBehaviour
         ScrGuiManager.instance.setGarageCarName(carsCategory[modelNum].data.name, carsCategory[modelNum].data.type, carsCategory[modelNum].data.description);
     }
     /// <summary>
-    /// Compares by reference; matches only when lastSelectedCar is the same object as an entry,
-    /// which deepCopy results never are.
+    /// Finds the current car by its model, since lastSelectedCar is always a deep copy.
     /// </summary>
     public void ShowCurrentCarInGarage()
     {
         for (int i = 0; i < carsCategory.Length; i++)
         {
-            if ((object)lastSelectedCar == (object)carsCategory[i])
+            if (lastSelectedCar.model == carsCategory[i].model)
             {
                 UpdateCurrentCarInGarage(i);
                 return;

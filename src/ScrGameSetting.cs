@@ -78,6 +78,8 @@ public class ScrGameSetting : MonoBehaviour {
 	}
 
 	public void SetResolutionUseUiSlider () {
+		// The resolution slider calls this from its onChange: its value picks one of the sizes.
+		lastResolutionSliderValue = Mathf.RoundToInt (UISlider.current.value * (selectedResolutions.Length - 1));
 		// Acts only when the slider has moved since it was last read and differs from the
 		// resolution in use.
 		if (selectedResolutions.Length > 0 && tempLastResolutionSliderValue != lastResolutionSliderValue && lastResolutionSliderValue != currentResolution) {

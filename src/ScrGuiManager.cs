@@ -148,6 +148,8 @@ public class ScrGuiManager : MonoBehaviour
     
     void Start()
     {
+        // A new scene starts in the menu.
+        Switch(SectionEnum.menu);
     }
 
     public void Switch(SectionEnum to)

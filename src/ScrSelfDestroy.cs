@@ -20,7 +20,7 @@ public class ScrSelfDestroy : MonoBehaviour
 
         if (destroyAuto)
         {
-            if (ScrGuiManager.instance.currentSection == SectionEnum.Game)
+            if (ScrGuiManager.instance.currentSection == SectionEnum.game)
             {
                 Destroy(gameObject);
             }

@@ -62,7 +62,7 @@ public class ScrWaveController : MonoBehaviour {
 			
 			for (int j = 0; j < y.Count; j ++) {
 				// rowSelect is indexed by row number x[i], while the counters are added in
-				// shuffled order, so counter i may belong to a different row than rowSelect[i].
+				// shuffled order, so counter i belongs to row x[i].
 				rowSelect[x[i]].selectedPoints.Add(trafficRownPoints[x[i]].rowPoints[y[j]]);
 			}
 
@@ -89,7 +89,7 @@ public class ScrWaveController : MonoBehaviour {
 				// points 0,1,2,0...
 				d = rowSelectCounter[i] - tempRowSelectCounter[i];
 				
-				selectedPoints.Add(rowSelect[i].selectedPoints[d]);
+				selectedPoints.Add(rowSelect[x[i]].selectedPoints[d]);
 				
 				if(tempRowSelectCounter[i] > 0) {
 					tempRowSelectCounter[i] --;

@@ -101,7 +101,7 @@ public class gd_ScrBlockManager : MonoBehaviour {
                      
 	
 	public Block GetRandomBlock() {
-		if (ScrGuiManager.instance.currentSection == SectionEnum.pregame) {
+		if (ScrGuiManager.instance.currentSection == SectionEnum.preGame) {
 			if (blockBeforStart.Count > 0) {
 				int num =  UnityEngine.Random.Range(0, blockBeforStart.Count);
 				preGameBlock = blockBeforStart[num];

@@ -47,7 +47,6 @@ namespace GooglePlayGames
 {
     using System;
     using PInvoke = GooglePlayGames.Native.PInvoke;
-    using BasicApi = GooglePlayGames.BasicApi;
     using Native = GooglePlayGames.Native;
     using UnityEngine;
 

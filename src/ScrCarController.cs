@@ -4,7 +4,7 @@ using UnityEngine;
 /// Drives the car by moving the transform directly. forwardSign 1 goes forward, -1 reverses, and 0
 /// holds the car still after a head-on wall hit.
 /// </summary>
-public class gd_ScrCarController : MonoBehaviour
+public class ScrCarController : ScrController
 {
     public CarsData data;
     public float speed, speedupFactor, speedOnActions;
@@ -17,34 +17,22 @@ public class gd_ScrCarController : MonoBehaviour
     public float maxAngelToStopCar;
     public int forwardSign = 1, backwardRotSign, moveSign = 1; //1 = forward/ -1 = backward/ 0 = downSpeed
     public Material bodyMat;
+    public float health, maxHealth;
+    public bool unDetactable;
+    public GameObject car, carOpen, carLock, rightDecal, leftDecal;
+    public Texture defaultBodyTex;
+    public Collider colisionColl, InitializerColl, AiGenColl;
+    public ScrParticleController particleController;
     [Header("Debug")]
-    public bool right;
-    public bool left;
-    public Rigidbody rigidBody;
+    public Rigidbody rb;
     public float tempMaxSpeed;
     Transform tr;
     public float backwardTimer, rotateSign;
     public bool blockedByWall;
-    public void Right()//button
-    {
-        right = true;
-    }
-    public void DeactivateRight()
-    {
-        right = false;
-    }
-    public void Left()//button
-    {
-        left = true;
-    }
-    public void DeactivateLeft()
-    {
-        left = false;
-    }
     void Start()
     {
         tr = transform;
-        rigidBody = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
         tempMaxSpeed = maxSpeed;
     }
     public void Movment()
@@ -80,7 +68,9 @@ public class gd_ScrCarController : MonoBehaviour
             if (backwardTimer < backwardTime) backwardTimer += Time.deltaTime;
             else { forwardSign = 1; backwardTimer = 0; blockedByWall = false; }
         }
-        speed = Mathf.Lerp(speed, speedOnActions * forwardSign, speedupFactor * Time.deltaTime);
+        // Forward and backward are the throttle: cops press them, the player's cars hold forward.
+        float throttle = forward ? 1 : (backward ? -1 : 0);
+        speed = Mathf.Lerp(speed, speedOnActions * forwardSign * throttle, speedupFactor * Time.deltaTime);
         tr.position += tr.forward * speed * Time.deltaTime;
         tr.Rotate(0, rotateSpeed * rotateSign * Time.deltaTime, 0);
         speedFactor = speed / maxSpeed;
@@ -133,6 +123,51 @@ public class gd_ScrCarController : MonoBehaviour
 
         }
 
-        Movment();
+        if (ScrGuiManager.instance.currentSection == SectionEnum.game && !isWasted)
+            Movment();
+    }
+
+    public void Brake()
+    {
+        speed = 0;
+        speedFactor = 0;
+        forward = backward = right = left = false;
+        if (rb) rb.velocity = Vector3.zero;
+    }
+
+    /// <summary>
+    /// Puts the car back at the start, whole and ready to drive, undoing the garage display.
+    /// </summary>
+    public void Reset()
+    {
+        speed = speedFactor = rotateSign = backwardTimer = 0;
+        forwardSign = blockSign = 1;
+        backwardRotSign = 0;
+        blockedByWall = isWasted = isBusted = right = left = false;
+        health = maxHealth;
+        transform.position = Vector3.zero;
+        transform.rotation = Quaternion.identity;
+        colisionColl.enabled = InitializerColl.enabled = AiGenColl.enabled = true;
+        rightDecal.SetActive(true);
+        leftDecal.SetActive(true);
+        particleController.ActiveParticle(1f);
+        enabled = true;
+    }
+
+    /// <summary>
+    /// Sent by traffic cars and static objects. At zero health the player's car ends the run and a
+    /// cop's car earns the player getScoreWhenEnemyDie.
+    /// </summary>
+    public void ApplyDamage(float damage)
+    {
+        if (isWasted || ScrGuiManager.instance.currentSection != SectionEnum.game) return;
+        health = Mathf.Clamp(health - damage, 0, maxHealth);
+        particleController.ActiveParticle(health / maxHealth);
+        if (health > 0) return;
+        isWasted = true;
+        if (CompareTag("Player"))
+            ScrGameManager.instance.Wasted();
+        else
+            ScrGameManager.instance.earnedScore += ScrGameManager.instance.getScoreWhenEnemyDie;
     }
 }

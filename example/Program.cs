@@ -1,0 +1,99 @@
+// The host's part: builds the game's scene, runs frames and passes on typed commands, one a line.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Scene.Build();
+        Console.WriteLine("scene loaded: " + string.Join(", ", Engine.Roots().Select(r => r.name)));
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] w = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) continue;
+            try
+            {
+                switch (w[0])
+                {
+                    case "frames": Engine.Frames(int.Parse(w[1])); break;
+                    case "down": Engine.KeyDown(Enum.Parse<KeyCode>(w[1])); break;
+                    case "up": Engine.KeyUp(Enum.Parse<KeyCode>(w[1])); break;
+                    case "send": Send(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+                    case "labels": Console.WriteLine(Labels()); break;
+                    case "show": Console.WriteLine(Show(w[1])); break;
+                    case "objects": Console.WriteLine(string.Join("\n", Engine.Roots().Select(r => r.name))); break;
+                    case "quit": return;
+                    default: Console.WriteLine("commands: frames N, down KEY, up KEY, send OBJECT METHOD [ARG], labels, show OBJECT, objects, quit"); break;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+            if (Engine.QuitRequested)
+            {
+                Console.WriteLine("the game quit");
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sends a message as a button or a plug-in's callback would, the argument converted to the
+    /// receiving method's parameter.
+    /// </summary>
+    public static void Send(string objectName, string method, string arg)
+    {
+        GameObject go = Engine.Find(objectName);
+        if (!go) throw new ArgumentException("no object " + objectName);
+        if (arg == null)
+        {
+            go.SendMessage(method);
+            return;
+        }
+        Type type = go.GetComponents<Component>()
+            .SelectMany(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+            .Where(m => m.Name == method && m.GetParameters().Length == 1)
+            .Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
+        object value = type.IsEnum ? Enum.Parse(type, arg)
+            : type == typeof(string) ? arg
+            : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        go.SendMessage(method, value);
+    }
+
+    /// <summary>
+    /// The screen: every active label with its object's name, then what GUI.Label drew.
+    /// </summary>
+    public static string Labels()
+    {
+        var lines = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<UILabel>())
+            .Where(l => l.text.Length > 0).Select(l => l.name + ": " + l.text.Replace("\n", " / "));
+        return string.Join("\n", lines.Concat(Engine.GuiLabels.Select(g => "GUI: " + g)));
+    }
+
+    /// <summary>
+    /// The inspector: the object's position and its components' simple public fields.
+    /// </summary>
+    public static string Show(string objectName)
+    {
+        GameObject go = Engine.Find(objectName);
+        if (!go) return "no object " + objectName;
+        string s = go.name + (go.activeInHierarchy ? "" : " (inactive)") + " at " + go.transform.position;
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            s += "\n  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : "") + ":";
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                Type t = f.FieldType;
+                if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color))
+                    s += " " + f.Name + "=" + f.GetValue(c);
+            }
+        }
+        return s;
+    }
+}

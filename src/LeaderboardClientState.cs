@@ -1,0 +1,9 @@
+public enum LeaderboardClientState
+{
+    idle,
+    inRegister,
+    inSetRecord,
+    inGetSingleRecord,
+    inGetLeaderboardData,
+    Error,
+}

@@ -1,0 +1,134 @@
+// Stand-in for the NGUI plug-in's tweens: from, to and duration in real time, played forward or
+// in reverse; UIPlayTween plays its target's tweens.
+using UnityEngine;
+using AnimationOrTween;
+
+public abstract class UITweener : MonoBehaviour
+{
+    public float duration = 1f;
+    public bool ignoreTimeScale = true;
+    public float tweenFactor;
+    /// <summary>1 playing forward, -1 in reverse, 0 at rest.</summary>
+    public int playing;
+    int lastDirection = 1;
+
+    public bool isFinished { get { return playing == 0; } }
+
+    public void PlayForward() { Play(true); }
+
+    public void PlayReverse() { Play(false); }
+
+    public void Play(bool forward)
+    {
+        playing = lastDirection = forward ? 1 : -1;
+    }
+
+    public void ResetToBeginning()
+    {
+        tweenFactor = lastDirection < 0 ? 1f : 0f;
+        OnUpdate(tweenFactor);
+    }
+
+    void Update()
+    {
+        if (playing == 0) return;
+        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        tweenFactor = duration > 0 ? Mathf.Clamp01(tweenFactor + playing * dt / duration) : (playing > 0 ? 1f : 0f);
+        OnUpdate(tweenFactor);
+        if (tweenFactor == (playing > 0 ? 1f : 0f)) playing = 0;
+    }
+
+    protected abstract void OnUpdate(float factor);
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    protected override void OnUpdate(float factor)
+    {
+        transform.localScale = Vector3.Lerp(from, to, factor);
+    }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+    public float value;
+
+    protected override void OnUpdate(float factor)
+    {
+        value = Mathf.Lerp(from, to, factor);
+        UIPanel panel = GetComponent<UIPanel>();
+        if (panel) panel.alpha = value;
+        UILabel label = GetComponent<UILabel>();
+        if (label) label.color = new Color(label.color.r, label.color.g, label.color.b, value);
+        UITexture tex = GetComponent<UITexture>();
+        if (tex) tex.color = new Color(tex.color.r, tex.color.g, tex.color.b, value);
+    }
+}
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    protected override void OnUpdate(float factor)
+    {
+        Color c = Color.Lerp(from, to, factor);
+        UILabel label = GetComponent<UILabel>();
+        if (label) label.color = c;
+        UITexture tex = GetComponent<UITexture>();
+        if (tex) tex.color = c;
+    }
+}
+
+/// <summary>
+/// Plays the tweens on tweenTarget (and its children when includeChildren is set); on OnClick when
+/// its trigger says so. It can activate the target first and deactivate it when a play ends.
+/// </summary>
+public class UIPlayTween : MonoBehaviour
+{
+    public GameObject tweenTarget;
+    public bool includeChildren;
+    public Trigger trigger = Trigger.OnClick;
+    public Direction playDirection = Direction.Forward;
+    public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
+    public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
+    int playedDirection;
+
+    void OnClick()
+    {
+        if (trigger == Trigger.OnClick) Play(true);
+    }
+
+    public void Play(bool forward)
+    {
+        GameObject go = tweenTarget ? tweenTarget : gameObject;
+        if (!go.activeSelf)
+        {
+            if (ifDisabledOnPlay != EnableCondition.EnableThenPlay) return;
+            go.SetActive(true);
+        }
+        int dir = (forward ? 1 : -1) * (playDirection == Direction.Toggle ? 1 : (int)playDirection);
+        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
+        foreach (UITweener tw in tweens)
+        {
+            if (playDirection == Direction.Toggle) tw.Play(tw.tweenFactor < 0.5f);
+            else tw.Play(dir > 0);
+        }
+        playedDirection = dir;
+    }
+
+    void Update()
+    {
+        if (playedDirection == 0 || disableWhenFinished == DisableCondition.DoNotDisable) return;
+        GameObject go = tweenTarget ? tweenTarget : gameObject;
+        foreach (UITweener tw in go.GetComponentsInChildren<UITweener>(true))
+            if (!tw.isFinished) return;
+        if (playedDirection == (int)disableWhenFinished) go.SetActive(false);
+        playedDirection = 0;
+    }
+}
