@@ -73,7 +73,8 @@ public static class Program
     {
         var lines = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<UILabel>())
             .Where(l => l.text.Length > 0).Select(l => l.name + ": " + l.text.Replace("\n", " / "));
-        return string.Join("\n", lines.Concat(Engine.GuiLabels.Select(g => "GUI: " + g)));
+        var buttons = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<UIButton>()).Select(b => b.name);
+        return string.Join("\n", lines.Concat(Engine.GuiLabels.Select(g => "GUI: " + g)).Append("buttons: " + string.Join(", ", buttons)));
     }
 
     /// <summary>

@@ -155,7 +155,7 @@ public static class Scene
 
         // In game.
         gui.playerScoreLbl = Label("PlayerScoreLbl", inGame.transform, "0");
-        Show(gui.playerScoreLbl.transform, gui.playerScoreLbl.gameObject, true).ifDisabledOnPlay = EnableCondition.DoNothing;
+        Show(gui.playerScoreLbl.transform, gui.playerScoreLbl.gameObject, true).disableWhenFinished = DisableCondition.DoNotDisable;
         gui.playerScoreLbl.gameObject.AddComponent<TweenScale>().to = new Vector3(1.5f, 1.5f, 1);
         gui.playerTopScoreLbl = Label("PlayerTopScoreLbl", topBar.transform);
         gui.felonyRates = new GameObject[5];
@@ -576,7 +576,7 @@ public static class Scene
         go.GetComponent<ScrRotator>().delta = 1;
         go.GetComponent<ScrRotator>().enabled = false;
         go.AddComponent<TweenScale>().to = new Vector3(1.2f, 1.2f, 1.2f);
-        Show(go.transform, go, true).trigger = Trigger.OnActivate;
+        Show(go.transform, go, true).disableWhenFinished = DisableCondition.DoNotDisable;
         Go(name + "Mesh", go.transform).AddComponent<MeshRenderer>().material = car.bodyMat;
         return go.transform;
     }
@@ -630,7 +630,7 @@ public static class Scene
         t.isDestoryable = true;
         t.explosionForce = 20;
         t.explosionRadius = 6;
-        t.chekDist = 25;
+        t.chekDist = 15;
         Engine.MarkPrefab(go);
         return go;
     }

@@ -105,8 +105,8 @@ public class gd_ScrBlockManager : MonoBehaviour {
 			if (blockBeforStart.Count > 0) {
 				int num =  UnityEngine.Random.Range(0, blockBeforStart.Count);
 				preGameBlock = blockBeforStart[num];
-				// Pre-game blocks are taken out of the pool; game blocks are left in it, so the
-				// same object may be picked again and moved.
+				// A block in use is taken out of its pool until LodManager or ClearCreatedBlocks
+				// hands it back, so no block is moved from under the car.
 				blockBeforStart.RemoveAt(num);
 				return preGameBlock; 
 			} else {
@@ -117,7 +117,9 @@ public class gd_ScrBlockManager : MonoBehaviour {
 		else {
 			if (blocksPrefab.Count > 0) {
 				int num = UnityEngine.Random.Range(0, blocksPrefab.Count);
-				return blocksPrefab[num];
+				Block b = blocksPrefab[num];
+				blocksPrefab.RemoveAt(num);
+				return b;
 			} else {
 				print ("WTHHHHHH 2");
 				return null;
@@ -138,9 +140,9 @@ public class gd_ScrBlockManager : MonoBehaviour {
 
 	public void ClearCreatedBlocks() {
 		foreach (BlocksStruct b in createdBlocks) {
-			// Destroys the block objects themselves, so pool entries that point at them become
-			// destroyed references.
-			Destroy(b.block);
+			// Hands the block back to the pool, as LodManager does, for the next run.
+			b.block.SetActive(false);
+			blocksPrefab.Add(new Block(b.name, b.block, 0, 0, 0));
 		}
 		createdBlocks = new List<BlocksStruct>();
 	}

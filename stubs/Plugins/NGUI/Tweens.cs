@@ -98,6 +98,7 @@ public class UIPlayTween : MonoBehaviour
     public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
     public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
     int playedDirection;
+    UITweener[] played = new UITweener[0];
 
     void OnClick()
     {
@@ -113,8 +114,8 @@ public class UIPlayTween : MonoBehaviour
             go.SetActive(true);
         }
         int dir = (forward ? 1 : -1) * (playDirection == Direction.Toggle ? 1 : (int)playDirection);
-        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
-        foreach (UITweener tw in tweens)
+        played = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
+        foreach (UITweener tw in played)
         {
             if (playDirection == Direction.Toggle) tw.Play(tw.tweenFactor < 0.5f);
             else tw.Play(dir > 0);
@@ -125,10 +126,9 @@ public class UIPlayTween : MonoBehaviour
     void Update()
     {
         if (playedDirection == 0 || disableWhenFinished == DisableCondition.DoNotDisable) return;
-        GameObject go = tweenTarget ? tweenTarget : gameObject;
-        foreach (UITweener tw in go.GetComponentsInChildren<UITweener>(true))
+        foreach (UITweener tw in played)
             if (!tw.isFinished) return;
-        if (playedDirection == (int)disableWhenFinished) go.SetActive(false);
+        if (playedDirection == (int)disableWhenFinished) (tweenTarget ? tweenTarget : gameObject).SetActive(false);
         playedDirection = 0;
     }
 }
