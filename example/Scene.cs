@@ -470,7 +470,7 @@ public static class Scene
         play.tweenTarget = target;
         play.trigger = holder == target.transform ? Trigger.OnActivate : Trigger.OnClick;
         play.playDirection = forward ? Direction.Forward : Direction.Reverse;
-        play.ifDisabledOnPlay = EnableCondition.EnableThenPlay;
+        play.ifDisabledOnPlay = forward ? EnableCondition.EnableThenPlay : EnableCondition.DoNothing;
         play.disableWhenFinished = DisableCondition.DisableAfterReverse;
         return play;
     }

@@ -66,7 +66,7 @@ public class WWW : CustomYieldInstruction, IDisposable
     {
         if (!Uri.TryCreate(url, UriKind.Absolute, out var uri)) return url;
         if (Engine.HostMap.TryGetValue(uri.Host, out var addr) || Engine.HostMap.TryGetValue(uri.Authority, out addr))
-            return "http://" + addr + uri.PathAndQuery;
+            return (addr.Contains("://") ? addr.TrimEnd('/') : "http://" + addr) + uri.PathAndQuery;
         return url;
     }
 

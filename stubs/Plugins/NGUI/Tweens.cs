@@ -11,8 +11,9 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>1 playing forward, -1 in reverse, 0 at rest.</summary>
     public int playing;
     int lastDirection = 1;
-
-    public bool isFinished { get { return playing == 0; } }
+    /// <summary>Set by UIPlayTween: the object that goes inactive when a play in this direction ends.</summary>
+    internal GameObject disableTarget;
+    internal int disableAfter;
 
     public void PlayForward() { Play(true); }
 
@@ -35,7 +36,10 @@ public abstract class UITweener : MonoBehaviour
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         tweenFactor = duration > 0 ? Mathf.Clamp01(tweenFactor + playing * dt / duration) : (playing > 0 ? 1f : 0f);
         OnUpdate(tweenFactor);
-        if (tweenFactor == (playing > 0 ? 1f : 0f)) playing = 0;
+        if (tweenFactor != (playing > 0 ? 1f : 0f)) return;
+        int finished = playing;
+        playing = 0;
+        if (finished == disableAfter && disableTarget) disableTarget.SetActive(false);
     }
 
     protected abstract void OnUpdate(float factor);
@@ -87,7 +91,7 @@ public class TweenColor : UITweener
 
 /// <summary>
 /// Plays the tweens on tweenTarget (and its children when includeChildren is set); on OnClick when
-/// its trigger says so. It can activate the target first and deactivate it when a play ends.
+/// its trigger says so. It can activate the target first and have it deactivated when a play ends.
 /// </summary>
 public class UIPlayTween : MonoBehaviour
 {
@@ -97,8 +101,6 @@ public class UIPlayTween : MonoBehaviour
     public Direction playDirection = Direction.Forward;
     public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
     public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
-    int playedDirection;
-    UITweener[] played = new UITweener[0];
 
     void OnClick()
     {
@@ -114,21 +116,13 @@ public class UIPlayTween : MonoBehaviour
             go.SetActive(true);
         }
         int dir = (forward ? 1 : -1) * (playDirection == Direction.Toggle ? 1 : (int)playDirection);
-        played = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
-        foreach (UITweener tw in played)
+        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
+        foreach (UITweener tw in tweens)
         {
             if (playDirection == Direction.Toggle) tw.Play(tw.tweenFactor < 0.5f);
             else tw.Play(dir > 0);
+            tw.disableTarget = go;
+            tw.disableAfter = (int)disableWhenFinished;
         }
-        playedDirection = dir;
-    }
-
-    void Update()
-    {
-        if (playedDirection == 0 || disableWhenFinished == DisableCondition.DoNotDisable) return;
-        foreach (UITweener tw in played)
-            if (!tw.isFinished) return;
-        if (playedDirection == (int)disableWhenFinished) (tweenTarget ? tweenTarget : gameObject).SetActive(false);
-        playedDirection = 0;
     }
 }
