@@ -528,7 +528,8 @@ public static class Scene
         GameObject go = Go(name, parent);
         go.tag = tag;
         ScrCarController car = go.AddComponent<ScrCarController>();
-        go.AddComponent<Rigidbody>().isKinematic = true;
+        car.rb = go.AddComponent<Rigidbody>();
+        car.rb.isKinematic = true;
         go.AddComponent<AudioSource>();
         GameObject body = tag == "Player" ? Go(name + "Body", go.transform) : go;
         car.colisionColl = Box(body, new Vector3(0, 0.5f, 0), new Vector3(2, 1, 4), false);
