@@ -296,7 +296,7 @@ public static class Scene
         Hide(gui.leaderBoardBtn, menu);
         Open(gui.leaderBoardBtn, board);
         gui.loginBtn = Button("LoginBtn", menu.transform, Call(lbm, "Login"));
-        gui.profileBtn = Button("ProfileBtn", menu.transform);
+        gui.profileBtn = Button("ProfileBtn", topBar.transform);
         Open(gui.profileBtn, profile);
         gui.shopBtn = Button("ShopBtn", menu.transform);
         Open(gui.shopBtn, shop);

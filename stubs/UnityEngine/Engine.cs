@@ -126,6 +126,7 @@ public static class Engine
         GuiLabels.Clear();
         Pass("OnGUI");
         RunInvokes();
+        WWW.AwaitFrame();
         RunCoroutines();
         RunDestroys();
         Prune();

@@ -31,6 +31,7 @@ public class WWW : CustomYieldInstruction, IDisposable
     static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
     readonly CancellationTokenSource m_Cancel = new();
     volatile bool m_Done;
+    static int s_Pending;
     byte[] m_Bytes = new byte[0];
     string m_Error;
 
@@ -40,8 +41,13 @@ public class WWW : CustomYieldInstruction, IDisposable
     public WWW(string url, byte[] postData, Dictionary<string, string> headers)
     {
         this.url = url;
+        Interlocked.Increment(ref s_Pending);
         Task.Run(() => Fetch(url, postData, headers));
     }
+
+    // Real time passes while the network works: a frame with a request in flight waits for it up
+    // to one frame's time.
+    internal static void AwaitFrame() => SpinWait.SpinUntil(() => s_Pending == 0, (int)(Engine.FrameTime * 1000));
 
     public string url { get; }
     public bool isDone => m_Done;
@@ -88,7 +94,7 @@ public class WWW : CustomYieldInstruction, IDisposable
             if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
         }
         catch (Exception ex) { m_Error = ex is TaskCanceledException ? "Request timeout" : ex.Message; m_Bytes = new byte[0]; }
-        finally { m_Done = true; }
+        finally { m_Done = true; Interlocked.Decrement(ref s_Pending); }
     }
 }
 
