@@ -414,8 +414,119 @@ public static class Scene
         foreach (GameObject b in new[] { gui.backToMenuBtn, garageBack, gui.restartBtn, giftBack, cashBack, gui.leaderboardBackbtn.gameObject, gui.profileBackBtn })
             Back(b, null);
 
+        GameObject gdGui = Go("GdGuiManager");
+        gdGui.AddComponent<gd_ScrGuiManager>();
+        Button("GdQuitBtn", menu.transform, Call(gdGui.GetComponent<gd_ScrGuiManager>(), "QuitGame"));
+        Button("GoToSceneBtn", menu.transform, Call(Go("SceneLoader").AddComponent<ScrGoToScene>(), "GotoScene"));
+        Button("OtherAppsBtn", menu.transform, Call(Go("OtherApps").AddComponent<OtherAppsWindow>(), "OpenTestOtherAppsPage"));
+        OtherAppsWindow apps = Find<OtherAppsWindow>("OtherApps");
+        apps.developerURI = "market://search?q=pub:Developer";
+        apps.marketPackage = "com.android.vending";
+        Go("WebTools").AddComponent<ScrWebTools>();
+        GameObject sideRoad = SideRoad();
+        SmallParts(cam, topBar.transform, settingPanel.transform, gameOver.transform, gm.coinAudioClip);
+
         init.targets = new List<GameObject> { data.gameObject, data2, save.gameObject, setting.gameObject, gm.gameObject,
-            gui.gameObject, chr.gameObject, spawner.gameObject, natives };
+            gui.gameObject, chr.gameObject, spawner.gameObject, natives, gdGui, sideRoad, Find<ScrLevelManager>("LevelManager").gameObject };
+    }
+
+    static T Find<T>(string name) where T : Component
+    {
+        return Engine.Find(name).GetComponent<T>();
+    }
+
+    /// <summary>
+    /// The side road: road sections streamed end to end, with traffic waves by level.
+    /// </summary>
+    static GameObject SideRoad()
+    {
+        ScrLevelManager levels = Go("LevelManager").AddComponent<ScrLevelManager>();
+        Transform car = TrafficPrefab("WaveCar").transform;
+        levels.waveSetting = new ScrLevelManager.WaveSetting[3];
+        for (int i = 0; i < 3; i++)
+            levels.waveSetting[i] = new ScrLevelManager.WaveSetting { title = "Wave" + i, trafficCountInEachBlock = 3 + 2 * i, trafficCar = new[] { car }, speed = 10 + 5 * i };
+        GameObject road = Go("SideRoad", null, new Vector3(1000, 0, 0));
+        ScrBlockManager manager = road.AddComponent<ScrBlockManager>();
+        road.AddComponent<AudioSource>();
+        manager.startPoint = road.transform;
+        manager.deadPoint = Go("SideRoadEnd", road.transform, new Vector3(1000, 0, -50)).transform;
+        manager.maxBlockInOnView = 3;
+        manager.dalayToCreateBlock = 0.1f;
+        string[] names = { "Highway", "Desert" };
+        manager.blocksCategory = new ScrBlockManager.BlocksCategory[2];
+        for (int c = 0; c < 2; c++)
+        {
+            GameObject section = Go(names[c] + "Section");
+            ScrBlockController block = section.AddComponent<ScrBlockController>();
+            block.endPoint = Go(names[c] + "SectionEnd", section.transform, new Vector3(0, 0, 40)).transform;
+            block.Speed = 5;
+            ScrWaveController wave = section.AddComponent<ScrWaveController>();
+            wave.trafficRownPoints = new ScrWaveController.TrafficRow[3];
+            for (int r = 0; r < 3; r++)
+            {
+                wave.trafficRownPoints[r].rowPoints = new Transform[r + 2];
+                for (int p = 0; p < r + 2; p++)
+                    wave.trafficRownPoints[r].rowPoints[p] = Go(names[c] + "Row" + r + "Point" + p, section.transform, new Vector3(-4 + 4 * r, 0, 8 * p)).transform;
+            }
+            Engine.MarkPrefab(section);
+            manager.blocksCategory[c] = new ScrBlockManager.BlocksCategory { name = names[c], blocks = new[] { section.transform }, ambiance = new AudioClip(names[c] + "Ambience", 30) };
+        }
+        return road;
+    }
+
+    /// <summary>
+    /// The small components the game's scenes carry.
+    /// </summary>
+    static void SmallParts(Camera cam, Transform topBar, Transform setting, Transform gameOver, AudioClip clip)
+    {
+        cam.gameObject.AddComponent<EnableCameraDepthInForward>();
+        ScrFPS fps = Go("FPS").AddComponent<ScrFPS>();
+        fps.showFps = true;
+        fps.updateTime = 1;
+        fps.w = fps.h = 0.1f;
+        ScrCreditsScroller credits = Go("Credits", setting).AddComponent<ScrCreditsScroller>();
+        credits.scrollbar = credits.gameObject.AddComponent<UIScrollBar>();
+        credits.scrollSpeed = 0.1f;
+        credits.startScrollAfter = 2;
+        Go("LoadingBar", gui.connectionPanel.transform).AddComponent<UITexture>().gameObject.AddComponent<ScrLoadingBar>().time = 1;
+        gui.moneyLbl.gameObject.AddComponent<ScrOnChangeLbl>();
+        gui.moneyLbl.gameObject.AddComponent<TweenScale>().to = new Vector3(1.3f, 1.3f, 1);
+        ScrPlayAudio sound = Go("GameOverSound", gameOver).AddComponent<ScrPlayAudio>();
+        sound.root = gameOver;
+        sound.clip = clip;
+        sound.startdelay = 0.5f;
+        sound.ignoreTimeScale = true;
+        ScrRotator coin = Go("CoinIcon", topBar).AddComponent<ScrRotator>();
+        coin._y = true;
+        coin.rotateSpeed = 90;
+        coin.delta = 1;
+        ScrSelfDestroy debris = Go("Debris", null, new Vector3(0, 0, 5)).AddComponent<ScrSelfDestroy>();
+        debris.mr = debris.gameObject.AddComponent<MeshRenderer>();
+        debris.destroyAuto = true;
+        debris.destroyTime = 30;
+        Go("Flare", null, new Vector3(20, 8, 40)).AddComponent<ScrFlare>();
+        ScrCubemapRenderer cube = Go("ReflectionProbe", null, new Vector3(0, 2, 0)).AddComponent<ScrCubemapRenderer>();
+        cube.cam = cube.gameObject.AddComponent<Camera>();
+        cube.cam.enabled = false;
+        cube.cubemap = new Cubemap(64, TextureFormat.RGBA32, false);
+        ScrTransformConstrain spot = Go("Spotlight", null, new Vector3(0, 10, 0)).AddComponent<ScrTransformConstrain>();
+        spot.target = Engine.Find("Falcon").transform;
+        spot.rotateConstrain = spot.lookAtRotation = true;
+        spot.rotateSpeed = 5;
+        spot.velocitySpeed = 2;
+        spot.MaxAngleX = spot.MaxAngleY = spot.MaxAngleZ = 90;
+        spot.rotationCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        spot.positionCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        GameObject viewport = Go("ViewportCamera");
+        viewport.AddComponent<Camera>().orthographic = true;
+        UIViewport port = viewport.AddComponent<UIViewport>();
+        port.sourceCamera = cam;
+        port.topLeft = Go("ViewportTopLeft", cam.transform, cam.transform.position + cam.transform.forward * 10 + new Vector3(-2, 1, 0)).transform;
+        port.bottomRight = Go("ViewportBottomRight", cam.transform, cam.transform.position + cam.transform.forward * 10 + new Vector3(2, -1, 0)).transform;
+        Go("ScoreText").AddComponent<teset>();
+        GameObject ball = Go("PhysicsBall", null, new Vector3(-500, 0, 0));
+        ball.AddComponent<Rigidbody>();
+        ball.AddComponent<movebyphysictest>().speed = 600;
     }
 
     // ---- Small builders.

@@ -1,0 +1,164 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PartsTests
+{
+    [Fact]
+    public void QuitLoadSceneDeviceAndConnection()
+    {
+        string dir = Play.Start();
+        ScrGameData.instance.playerMoney = 42;
+        Play.Click("GdQuitBtn");
+        Assert.True(Engine.QuitRequested);
+        Assert.Contains("\"playerMoney\":42", File.ReadAllText(Path.Combine(dir, "GameData.sav")));
+        gd_ScrGuiManager.instance.Switch(SectionEnum.game);
+        Assert.Equal(SectionEnum.game, gd_ScrGuiManager.instance.currentSection);
+        Play.Click("GoToSceneBtn");
+        Assert.Equal(1, Engine.LoadedLevel);
+        Play.Click("OtherAppsBtn");
+        Assert.Contains(Engine.DeviceCalls, c => c.Contains("ShowOtherApps.CallStatic OpenOtherAppsPage(market://search?q=pub:Developer, com.android.vending"));
+        Assert.False(ScrWebTools.IsConnect());
+    }
+
+    [Fact]
+    public void TheSideRoadStreamsSectionsEndToEndWithWaves()
+    {
+        Play.Start();
+        ScrBlockManager road = ScrBlockManager.instance;
+        road.StartBlockManager(1);
+        Play.RunGame(240);
+        Assert.Equal(road.maxBlockInOnView + 1, road.createdBlocks.Count);
+        Assert.Equal(1, ScrGameData.instance.selectedRoad);
+        for (int i = 1; i < road.createdBlocks.Count; i++)
+            Assert.Equal(road.createdBlocks[i - 1].GetComponent<ScrBlockController>().endPoint.position, road.createdBlocks[i].position);
+        Assert.True(road.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("DesertAmbience", road.GetComponent<AudioSource>().clip.name);
+        ScrBlockController section = road.createdBlocks[0].GetComponent<ScrBlockController>();
+        Assert.Equal(3, section.GetComponentsInChildren<ScrTrafficCar>().Length);
+        section.isStartMove = true;
+        Vector3 at = section.transform.position;
+        Engine.Frames(60);
+        Assert.Equal(at.x + section.Speed, section.transform.position.x, 2);
+        ScrLevelManager.instance.Changedifficulty(2);
+        Assert.Equal("Wave2", ScrLevelManager.instance.currentSetting.title);
+    }
+
+    [Fact]
+    public void AWaveTakesOnePointFromEachRowInShuffledOrder()
+    {
+        Play.Start();
+        ScrLevelManager.instance.Changedifficulty(2);
+        Transform section = Object.Instantiate(ScrBlockManager.instance.blocksCategory[0].blocks[0]);
+        ScrWaveController wave = section.GetComponent<ScrWaveController>();
+        Assert.Equal(7, wave.selectedPoints.Count);
+        for (int k = 0; k < wave.selectedPoints.Count; k++)
+        {
+            int row = wave.x[k % 3];
+            Assert.Contains(wave.selectedPoints[k], wave.trafficRownPoints[row].rowPoints);
+        }
+        Assert.Equal(7, section.GetComponentsInChildren<ScrTrafficCar>().Length);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void CountersScrollersAndLabelTweens()
+    {
+        Play.Start();
+        Engine.Frames(70);
+        Assert.Equal("60", Engine.GuiLabels.Single());
+        Play.Click("SettingBtn", 180);
+        Assert.True(Play.Find("Credits").GetComponent<UIScrollBar>().value > 0);
+        Engine.Frames(600);
+        Assert.Equal(1f, Play.Find("Credits").GetComponent<UIScrollBar>().value);
+        ScrGameData.instance.playerMoney = 9;
+        Engine.Frames(2);
+        Assert.NotEqual(Vector3.one, Play.Find("MoneyLbl").transform.localScale);
+        GameObject bar = Play.Find("LoadingBar");
+        Play.Find("LeaderBoardPanel").SetActive(true);
+        Play.Find("ConnectionPanel").SetActive(true);
+        Engine.Frames(30);
+        Assert.InRange(bar.GetComponent<UITexture>().fillAmount, 0.4f, 0.6f);
+        Engine.Frames(45);
+        Assert.Equal(-1, bar.GetComponent<ScrLoadingBar>().turn);
+        Assert.False(bar.GetComponent<UITexture>().invert);
+    }
+
+    [Fact]
+    public void SoundRotationDestroyFlareCubemapViewportAndDepth()
+    {
+        Play.Start();
+        ScrPlayAudio sound = Play.Find("GameOverSound").GetComponent<ScrPlayAudio>();
+        sound.Play();
+        Assert.False(sound.isPlaying);
+        ScrGuiManager.instance.gameoverMenuForward.Play(true);
+        Engine.Frames(20);
+        sound.Play();
+        Engine.Frames(20);
+        Assert.True(sound.enabled);
+        Engine.Frames(20);
+        Assert.False(sound.enabled);
+        Assert.Equal(1, sound.GetComponent<AudioSource>().oneShotCount);
+        Assert.NotEqual(Quaternion.identity, Play.Find("CoinIcon").transform.rotation);
+        GameObject debris = Play.Find("Debris");
+        Play.RunGame(1);
+        Assert.False(debris);
+        Transform flare = Play.Find("Flare").transform;
+        Assert.True(Vector3.Angle(flare.forward, Camera.main.transform.position - flare.position) < 1);
+        Assert.True(Play.Find("ReflectionProbe").GetComponent<Camera>().renderToCubemapCount > 0);
+        Camera port = Play.Find("ViewportCamera").GetComponent<Camera>();
+        Assert.True(port.rect.width > 0 && port.rect.height > 0);
+        Assert.Equal(port.rect.height, port.orthographicSize, 3);
+        Assert.Equal(DepthTextureMode.Depth, Camera.main.depthTextureMode);
+    }
+
+    [Fact]
+    public void TransformConstrainModes()
+    {
+        Play.Start();
+        ScrTransformConstrain spot = Play.Find("Spotlight").GetComponent<ScrTransformConstrain>();
+        Engine.Frames(1);
+        Assert.True(Vector3.Angle(spot.transform.forward, spot.target.position - spot.transform.position) < 1);
+        spot.lookAtRotation = false;
+        spot.localRotation = true;
+        spot.target.localRotation = Quaternion.Euler(0, 30, 0);
+        Engine.Frames(1);
+        Assert.Equal(spot.target.localRotation, spot.transform.localRotation);
+        spot.localRotation = false;
+        spot.LerpRotation = true;
+        spot.transform.rotation = Quaternion.identity;
+        Engine.Frames(30);
+        Assert.True(Vector3.Angle(spot.transform.forward, spot.target.position - spot.transform.position) < 30);
+        spot.useRotationCurve = true;
+        Engine.Frames(2);
+        spot.positionConstrain = spot.followTarget = true;
+        Engine.Frames(1);
+        Assert.Equal(spot.minDistance, Vector3.Distance(spot.transform.position, spot.target.position), 3);
+        spot.followTarget = false;
+        spot.LerpPositoin = true;
+        spot.transform.position = new Vector3(0, 10, 0);
+        Engine.Frames(30);
+        Assert.True(Vector3.Distance(spot.transform.position, spot.target.position) < 5);
+    }
+
+    [Fact]
+    public void ScoreTextDecodesAndEncodesAndTheBallIsPushed()
+    {
+        Play.Start();
+        teset score = Play.Find("ScoreText").GetComponent<teset>();
+        score.codedText = ScrTools.Base64Code("ali.race..720...x");
+        Play.Key(KeyCode.S);
+        Assert.Equal("ali", score.UserName);
+        Assert.Equal("race", score.GameName);
+        Assert.Equal("720", score.Score);
+        score.codedText = "abc";
+        Play.Key(KeyCode.C);
+        Assert.Equal("abc", ScrTools.Base64Decode(score.codedText));
+        Rigidbody ball = Play.Find("PhysicsBall").GetComponent<Rigidbody>();
+        Engine.KeyDown(KeyCode.LeftArrow);
+        Engine.Frames(30);
+        Assert.True(ball.velocity.z > 0);
+        Engine.KeyUp(KeyCode.LeftArrow);
+    }
+}
