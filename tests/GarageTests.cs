@@ -29,6 +29,9 @@ public class GarageTests
         Play.Click("PaintRedBtn");
         Assert.Equal(Color.red, Chr.carsCategory[2].model.GetComponent<ScrCarController>().bodyMat.color);
         Assert.Contains("\"paint\":{\"r\":1,\"g\":0", File.ReadAllText(Path.Combine(dir, "GameData.sav")));
+        Play.Click("Camo1Btn");
+        Assert.Equal("Camo1", Chr.carsCategory[2].data.camo.name);
+        Assert.Equal(Color.white, Chr.carsCategory[2].data.paint);
         Play.Click("SelectCarBtn", 30);
         Assert.Equal("Viper", Play.Car().name);
         Assert.True(Play.Car().enabled);
