@@ -683,10 +683,11 @@ public static class Scene
         car.carLock = Go(name + "Lock", go.transform);
         car.rightDecal = Go(name + "RightDecal", go.transform);
         car.leftDecal = Go(name + "LeftDecal", go.transform);
-        go.AddComponent<ScrRotator>().rotateSpeed = 30;
-        go.GetComponent<ScrRotator>()._y = true;
-        go.GetComponent<ScrRotator>().delta = 1;
-        go.GetComponent<ScrRotator>().enabled = false;
+        ScrRotator rotator = go.AddComponent<ScrRotator>();
+        rotator.rotateSpeed = 30;
+        rotator._y = true;
+        rotator.delta = 1;
+        rotator.enabled = false;
         go.AddComponent<TweenScale>().to = new Vector3(1.2f, 1.2f, 1.2f);
         Show(go.transform, go, true).disableWhenFinished = DisableCondition.DoNotDisable;
         Go(name + "Mesh", go.transform).AddComponent<MeshRenderer>().material = car.bodyMat;
