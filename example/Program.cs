@@ -10,7 +10,9 @@ public static class Program
     public static void Main()
     {
         Scene.Build();
+        Engine.Frame(); // the first frame is drawn before a touch can reach it
         Console.WriteLine("scene loaded: " + string.Join(", ", Engine.Roots().Select(r => r.name)));
+        Report();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -35,6 +37,7 @@ public static class Program
             {
                 Console.WriteLine("error: " + e.Message);
             }
+            Report();
             if (Engine.QuitRequested)
             {
                 Console.WriteLine("the game quit");
@@ -42,6 +45,34 @@ public static class Program
             }
         }
     }
+
+    static int s_DeviceCalls, s_Urls, s_Level = -1;
+    static string s_LevelName;
+
+    /// <summary>
+    /// What the game asked of the device since the last report: its calls, the URLs it opened and
+    /// a level it loaded, a line each.
+    /// </summary>
+    static void Report()
+    {
+        foreach (string call in Engine.DeviceCalls.Skip(s_DeviceCalls)) Console.WriteLine("device: " + call);
+        foreach (string url in Engine.OpenedUrls.Skip(s_Urls)) Console.WriteLine("url opened: " + url);
+        s_DeviceCalls = Engine.DeviceCalls.Count;
+        s_Urls = Engine.OpenedUrls.Count;
+        if (Engine.LoadedLevel != s_Level || Engine.LoadedLevelName != s_LevelName)
+            Console.WriteLine("level " + (Engine.LoadedLevelName ?? Engine.LoadedLevel.ToString()) + " loaded");
+        s_Level = Engine.LoadedLevel;
+        s_LevelName = Engine.LoadedLevelName;
+    }
+
+    /// <summary>
+    /// A button a touch can reach: active, and at no zero scale on the way up.
+    /// </summary>
+    static bool OnScreen(GameObject go) =>
+        go.activeInHierarchy && go.transform.lossyScale.x != 0 && go.transform.lossyScale.y != 0;
+
+    static float[] Numbers(string arg) =>
+        arg.Split(',').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
 
     /// <summary>
     /// Sends a message as a button or a plug-in's callback would, the argument converted to the
@@ -51,6 +82,11 @@ public static class Program
     {
         GameObject go = Engine.Find(objectName);
         if (!go) throw new ArgumentException("no object " + objectName);
+        if (method == "OnClick" && go.GetComponent<UIButton>() && !OnScreen(go))
+        {
+            Console.WriteLine(objectName + " is not on screen");
+            return;
+        }
         if (arg == null)
         {
             go.SendMessage(method);
@@ -62,29 +98,35 @@ public static class Program
             .Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
         object value = type.IsEnum ? Enum.Parse(type, arg)
             : type == typeof(string) ? arg
+            : type == typeof(Vector2) ? new Vector2(Numbers(arg)[0], Numbers(arg)[1])
+            : type == typeof(Vector3) ? new Vector3(Numbers(arg)[0], Numbers(arg)[1], Numbers(arg)[2])
             : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         go.SendMessage(method, value);
     }
 
     /// <summary>
-    /// The screen: every active label with its object's name, then what GUI.Label drew.
+    /// The screen: every active label with its object's name, then what GUI.Label drew, then the
+    /// buttons on screen.
     /// </summary>
     public static string Labels()
     {
         var lines = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<UILabel>())
             .Where(l => l.text.Length > 0).Select(l => l.name + ": " + l.text.Replace("\n", " / "));
-        var buttons = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<UIButton>()).Select(b => b.name);
+        var buttons = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<UIButton>())
+            .Where(b => OnScreen(b.gameObject)).Select(b => b.name);
         return string.Join("\n", lines.Concat(Engine.GuiLabels.Select(g => "GUI: " + g)).Append("buttons: " + string.Join(", ", buttons)));
     }
 
     /// <summary>
-    /// The inspector: the object's position and its components' simple public fields.
+    /// The inspector: the object's position and rotation (Euler angles) and its components' simple
+    /// public fields.
     /// </summary>
     public static string Show(string objectName)
     {
         GameObject go = Engine.Find(objectName);
         if (!go) return "no object " + objectName;
-        string s = go.name + (go.activeInHierarchy ? "" : " (inactive)") + " at " + go.transform.position;
+        string s = go.name + (go.activeInHierarchy ? "" : " (inactive)") + " at " + go.transform.position
+            + " rotation " + go.transform.eulerAngles;
         foreach (Component c in go.GetComponents<Component>())
         {
             s += "\n  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : "") + ":";
