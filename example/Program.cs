@@ -26,11 +26,12 @@ public static class Program
                     case "down": Engine.KeyDown(Enum.Parse<KeyCode>(w[1])); break;
                     case "up": Engine.KeyUp(Enum.Parse<KeyCode>(w[1])); break;
                     case "send": Send(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+                    case "slide": Engine.Find(w[1]).GetComponent<UISlider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
                     case "labels": Console.WriteLine(Labels()); break;
                     case "show": Console.WriteLine(Show(w[1])); break;
                     case "objects": Console.WriteLine(string.Join("\n", Engine.Roots().Select(r => r.name))); break;
                     case "quit": return;
-                    default: Console.WriteLine("commands: frames N, down KEY, up KEY, send OBJECT METHOD [ARG], labels, show OBJECT, objects, quit"); break;
+                    default: Console.WriteLine("commands: frames N, down KEY, up KEY, send OBJECT METHOD [ARG], slide SLIDER VALUE, labels, show OBJECT, objects, quit"); break;
                 }
             }
             catch (Exception e)
@@ -119,7 +120,7 @@ public static class Program
 
     /// <summary>
     /// The inspector: the object's position and rotation (Euler angles) and its components' simple
-    /// public fields.
+    /// public fields, a material by its colour.
     /// </summary>
     public static string Show(string objectName)
     {
@@ -135,6 +136,8 @@ public static class Program
                 Type t = f.FieldType;
                 if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color))
                     s += " " + f.Name + "=" + f.GetValue(c);
+                else if (f.GetValue(c) is Material m && m)
+                    s += " " + f.Name + ".color=" + m.color;
             }
         }
         return s;

@@ -256,6 +256,7 @@ public static class Scene
         gui.battrySaverIconOn = Go("BattrySaverIconOn", settingPanel.transform);
         gui.battrySaverIconOff = Go("BattrySaverIconOff", settingPanel.transform);
         gui.restorePurchasesIconOn = Go("RestorePurchasesIconOn", settingPanel.transform);
+        gui.restorePurchasesIconOn.SetActive(false);
         gui.restorePurchasesIconOnOff = Go("RestorePurchasesIconOnOff", settingPanel.transform);
         Button("SoundOnBtn", settingPanel.transform, Call(setting, "SoundsControle", 1f));
         Button("SoundOffBtn", settingPanel.transform, Call(setting, "SoundsControle", 0f));
@@ -264,9 +265,12 @@ public static class Scene
         Button("AABtn", settingPanel.transform, Call(setting, "ActiveAAByUi"));
         for (int i = 0; i < 3; i++)
             Button("ResolutionBtn" + i, settingPanel.transform, Call(setting, "SetResolution", i));
+        // Both sliders start where the start leaves them: the screen's own size and full volume.
         UISlider resSlider = Go("ResolutionSlider", settingPanel.transform).AddComponent<UISlider>();
+        resSlider.value = 1f;
         resSlider.onChange.Add(Call(setting, "SetResolutionUseUiSlider"));
         UISlider volSlider = Go("VolumeSlider", settingPanel.transform).AddComponent<UISlider>();
+        volSlider.value = 1f;
         volSlider.onChange.Add(new EventDelegate(setting, "SoundsControle", new EventDelegate.Parameter(volSlider, "value")));
         Button("RestorePurchasesBtn", settingPanel.transform, Call(setting, "RestorePurchases"), Call(gui, "RestorePurchases", true));
         gui.backToMenuBtn = Button("SettingBackToMenuBtn", settingPanel.transform);

@@ -39,8 +39,8 @@ public class ScrChracterManager : MonoBehaviour
     {
         allCars = new List<Transform>();
 
-        // Merges saved lock state into each configured car by name before driving its controller;
-        // cars absent from the save keep their inspector values.
+        // Merges saved lock state and paint into each configured car by name before driving its
+        // controller; cars absent from the save keep their inspector values.
         for (int i = 0; i < carsCategory.Length; i++)
         {
             if (ScrGameData.instance.carsCategory.Count > 0)
@@ -50,10 +50,11 @@ public class ScrChracterManager : MonoBehaviour
                     if (carsCategory[i].data.name == item.name)
                     {
                         var temp = new Cars();
-                        // Replaces the whole entry with a copy so only isLock comes from the save;
-                        // paint and camo keep their configured values here.
+                        // Replaces the whole entry with a copy so isLock and paint come from the
+                        // save; camo, a texture the save does not hold, keeps its configured value.
                         temp = carsCategory[i].deepCopy();
                         temp.data.isLock = item.isLock;
+                        temp.data.paint = item.paint;
                         carsCategory[i] = temp.deepCopy();
                     }
                 }
@@ -61,6 +62,7 @@ public class ScrChracterManager : MonoBehaviour
             carsCategory[i].model.GetComponent<ScrCarController>().UpdateData(carsCategory[i].data);
             allCars.Add(carsCategory[i].model);
         }
+        LoadCharacterData();
 
         // Collects unlocked-or-not cars flagged asGift, after the merge, so gift entries share the
         // merged objects in carsCategory.

@@ -53,6 +53,8 @@ public class ScrGameSetting : MonoBehaviour {
 		selectedResolutions = new Resolutions[3];
 		// Both fields point to the same array, so a change through one shows in the other.
 		selectedResolutions = deviceResolutions;
+		// The screen's own size, the last entry, is the one in use.
+		currentResolution = lastResolutionSliderValue = tempLastResolutionSliderValue = selectedResolutions.Length - 1;
 		float	level = (float)ScrGameData.instance.qualityLevel / (selectedResolutions.Length - 1);
 	}
 
@@ -134,5 +136,6 @@ public class ScrGameSetting : MonoBehaviour {
 		// Each call saves again, so loading the defaults writes the game data twice.
 		SoundsControle (ScrGameData.instance.audioVolume);
 		BattrySaver (ScrGameData.instance.saveBattry);
+		LoadDefaultAA ();
 	}
 }

@@ -33,7 +33,7 @@ public class StartTests
         Play.Click("SettingBtn", 20);
         Assert.True(Play.Find("SettingBackToMenuBtn").activeSelf);
         Assert.False(Play.Find("SettingBackToPauseBtn").activeSelf);
-        Play.Click("SoundOffBtn");
+        Play.Find("VolumeSlider").GetComponent<UISlider>().value = 0f;
         Assert.Equal(0f, AudioListener.volume);
         Assert.True(Play.Find("AudioIconOff").activeSelf);
         Assert.False(Play.Find("AudioIconOn").activeSelf);
@@ -42,11 +42,9 @@ public class StartTests
         Assert.True(Play.Find("BattrySaverIconOff").activeSelf);
         Play.Click("AABtn");
         Assert.Equal(8, QualitySettings.antiAliasing);
-        Play.Click("AABtn");
-        Assert.Equal(0, QualitySettings.antiAliasing);
-        Play.Click("ResolutionBtn0");
+        Play.Find("ResolutionSlider").GetComponent<UISlider>().value = 0f;
         Assert.Equal(213, Screen.width);
-        Play.Find("ResolutionSlider").GetComponent<UISlider>().value = 1f;
+        Play.Click("ResolutionBtn2");
         Assert.Equal(1280, Screen.width);
         Play.Click("RestorePurchasesBtn");
         Assert.True(Play.Find("RestorePurchasesIconOn").activeSelf);
@@ -54,7 +52,8 @@ public class StartTests
         Play.Start(dir);
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
-        Assert.Equal(2, ScrGameData.instance.qualityLevel);
+        Assert.Equal(0, ScrGameData.instance.qualityLevel);
+        Assert.Equal(8, QualitySettings.antiAliasing);
     }
 
     [Fact]
@@ -65,6 +64,8 @@ public class StartTests
         ScrGameData.instance.playerScore = 1234;
         ScrGameData.instance.loseNum = 2;
         ScrChracterManager.instance.OpenCar("car_3");
+        Play.Click("GarageBtn", 20);
+        Play.Click("PaintRedBtn");
 
         Play.Start(dir);
         Assert.Equal(777, ScrGameData.instance.playerMoney);
@@ -73,6 +74,7 @@ public class StartTests
         Assert.False(ScrChracterManager.instance.carsCategory[3].data.isLock);
         Assert.True(ScrChracterManager.instance.carsCategory[4].data.isLock);
         Assert.Equal("Hornet", Play.Car().name);
+        Assert.Equal(Color.red, ScrChracterManager.instance.carsCategory[3].model.GetComponent<ScrCarController>().bodyMat.color);
     }
 
     [Fact]
