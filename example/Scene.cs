@@ -41,17 +41,20 @@ public static class Scene
         save.fileSuffix = "sav";
 
         // Cameras.
-        GameObject camGo = Go("InGameCamera", null, new Vector3(0, 12, -10));
+        // The controller shakes its own transform about zero, so it sits on an unrotated rig with
+        // the pitched camera below it.
+        GameObject rig = Go("InGameCamera", null, new Vector3(0, 12, -10));
+        GameObject camGo = Go("MainCamera", rig.transform, rig.transform.position);
         camGo.tag = "MainCamera";
         camGo.transform.rotation = Quaternion.Euler(40, 0, 0);
         Camera cam = camGo.AddComponent<Camera>();
         camGo.AddComponent<AudioListener>();
         Camera cam2 = Go("InGameCamera2nd", camGo.transform, camGo.transform.position).AddComponent<Camera>();
-        ScrCameraController camCtrl = camGo.AddComponent<ScrCameraController>();
+        ScrCameraController camCtrl = rig.AddComponent<ScrCameraController>();
         camCtrl.cam = cam;
         camCtrl.cam2nd = cam2;
         camCtrl.lookatTr = camGo.transform;
-        camCtrl.animator = camGo.AddComponent<Animator>();
+        camCtrl.animator = rig.AddComponent<Animator>();
         camCtrl.dist = -10;
         camCtrl.damping = 10;
         camCtrl.useFov = true;
@@ -114,7 +117,7 @@ public static class Scene
         gui.updateEranedMoneyRate = 0.02f;
         gui.ShowGameOverTime = 1.5f;
         gui.minTimeScaleOnGameOver = 0.2f;
-        gui.inGameCamera = camGo;
+        gui.inGameCamera = rig;
         gui.garageCamera = garageCam;
         gui.fixColorMat = new Material();
 
@@ -327,7 +330,7 @@ public static class Scene
             Hide(toMenu, inGame);
             Open(toMenu, menu);
         }
-        GameObject again = Button("PlayAgainBtn", gameOver.transform, Section(SectionEnum.game));
+        GameObject again = Button("PlayAgainBtn", gameOver.transform, Section(SectionEnum.menu), Section(SectionEnum.game));
         Hide(again, gameOver);
         gui.giftBtn = Button("GiftBtn", gameOver.transform, Section(SectionEnum.GiftPanel));
         gui.giftBtn.AddComponent<TweenScale>().from = Vector3.zero;
@@ -801,7 +804,9 @@ public static class Scene
         generator.tag = "AIGenerator";
         Box(generator, Vector3.zero, new Vector3(2, 2, 2), true);
         generator.AddComponent<ScrAiGenerator>();
-        GameObject roadBlocks = Go(name + "RoadBlockGenerator", go.transform, new Vector3(0, 0, -h + 2));
+        // Far into the block, so it is in the spawner's band (20 to 60) ahead of the car when the
+        // block is laid.
+        GameObject roadBlocks = Go(name + "RoadBlockGenerator", go.transform, new Vector3(0, 0, h - 8));
         ScrAiGenerator rb = roadBlocks.AddComponent<ScrAiGenerator>();
         rb.copSpwner = false;
         rb.level = 2;

@@ -66,7 +66,7 @@ public class ScrCarController : ScrController
         if (blockedByWall && forwardSign == -1)
         {
             if (backwardTimer < backwardTime) backwardTimer += Time.deltaTime;
-            else { forwardSign = 1; backwardTimer = 0; blockedByWall = false; }
+            else { forwardSign = 1; backwardTimer = 0; blockedByWall = false; blockSign = 1; }
         }
         // Forward and backward are the throttle: cops press them, the player's cars hold forward.
         float throttle = forward ? 1 : (backward ? -1 : 0);

@@ -199,6 +199,7 @@ public class ScrGameManager : MonoBehaviour {
 			targetScoreIndex++;
 			currentDifficulty = Mathf.Clamp (currentDifficulty, 0, scoreDifficultyLevels.Count - 1);
 			targetScoreIndex = Mathf.Clamp (targetScoreIndex, 0, scoreDifficultyLevels.Count - 1);
+			gd_ScrBlockManager.instance.ChekCopRoadBlockForAllBlocks ();
 		}
 	}
 

@@ -181,6 +181,10 @@ public class ScrGuiManager : MonoBehaviour
                 garageCamera.SetActive(false);
                 giftMachine.SetActive(false);
                 freeCashGiftBox.SetActive(false);
+                foreach (var ofr in felonyRates)
+                {
+                    ofr.SetActive(false);
+                }
 
                 //Leaderboard
                 leaboardManager.leaderboardClient.CancelAllRequests();

@@ -67,6 +67,26 @@ public class gd_ScrBlockController : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Lowers the block's road-block points and barriers and lets its barrier generators raise
+	/// them again, as a block handed back to the pool must be.
+	/// </summary>
+	public void ClearRoadBlocks() {
+		foreach (CopRoadBlock crb in copRoadBlockPrefabs) {
+			foreach (Transform point in crb.points) {
+				point.gameObject.SetActive(false);
+			}
+		}
+		foreach (ScrAiGenerator generator in GetComponentsInChildren<ScrAiGenerator>(true)) {
+			if (!generator.copSpwner) {
+				foreach (GameObject item in generator.copBlocks) {
+					item.SetActive(false);
+				}
+				generator.enabled = true;
+			}
+		}
+	}
+
 	void LodManager() {
 		if(Vector3.Distance(ScrChracterManager.instance.lastSelectedCar.model.position, transform.position) > maxDistToDestroy) {
 			// Removing while moving forward skips the entry after a removed one; a block is
@@ -85,6 +105,7 @@ public class gd_ScrBlockController : MonoBehaviour {
 			} 
 
 			gd_ScrBlockManager.instance.blocksPrefab.Add(b);
+			ClearRoadBlocks();
 			// Deactivating stops Update, so the block is returned only once until it is placed
 			// again.
 			gameObject.SetActive(false);

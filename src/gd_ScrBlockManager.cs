@@ -141,6 +141,7 @@ public class gd_ScrBlockManager : MonoBehaviour {
 	public void ClearCreatedBlocks() {
 		foreach (BlocksStruct b in createdBlocks) {
 			// Hands the block back to the pool, as LodManager does, for the next run.
+			b.block.GetComponent<gd_ScrBlockController>().ClearRoadBlocks();
 			b.block.SetActive(false);
 			blocksPrefab.Add(new Block(b.name, b.block, 0, 0, 0));
 		}

@@ -17,9 +17,32 @@ public class CityTests
         Assert.True(BlockAt(0, Scene.BlockSize));
         GameObject next = gd_ScrBlockManager.instance.createdBlocks.First(b => b.z == (int)Scene.BlockSize).block;
         Assert.NotEmpty(next.GetComponentsInChildren<ScrTrafficCar>());
-        ScrGameManager.instance.currentDifficulty = 2;
-        gd_ScrBlockManager.instance.ChekCopRoadBlockForAllBlocks();
+    }
+
+    [Fact]
+    public void RoadBlocksRiseAheadAtTheirLevelAndAreClearedInThePool()
+    {
+        Play.Start();
+        Play.RunGame(240);
+        GameObject next = gd_ScrBlockManager.instance.createdBlocks.First(b => b.z == (int)Scene.BlockSize).block;
+        ScrGameManager.instance.earnedScore = 310;
+        Engine.Frames(2);
+        Assert.Equal(2, ScrGameManager.instance.currentDifficulty);
         Assert.True(next.GetComponent<gd_ScrBlockController>().copRoadBlockPrefabs[2].points[1].gameObject.activeSelf);
+        ScrCarController car = Play.Car();
+        GameObject barrier = null;
+        for (int i = 0; i < 600 && !barrier; i++)
+        {
+            Engine.Frame();
+            barrier = Engine.AllObjects().FirstOrDefault(g => g.name.EndsWith("Barrier") && g.activeInHierarchy
+                && g.transform.position.z > car.transform.position.z + 10);
+        }
+        Assert.True(barrier);
+
+        ScrGuiManager.instance.Switch(SectionEnum.menu);
+        Assert.False(barrier.activeSelf);
+        Assert.True(barrier.transform.parent.GetComponent<ScrAiGenerator>().enabled);
+        Assert.False(next.GetComponent<gd_ScrBlockController>().copRoadBlockPrefabs[2].points[1].gameObject.activeSelf);
     }
 
     [Fact]

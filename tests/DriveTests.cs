@@ -47,10 +47,7 @@ public class DriveTests
     {
         Play.Start();
         Play.RunGame(1);
-        ScrCarController car = Play.Car();
-        car.transform.position = new Vector3(0, 0, 19);
-        car.transform.rotation = Quaternion.Euler(0, 90, 0);
-        for (int i = 0; i < 200 && !car.blockedByWall; i++) Engine.Frame();
+        ScrCarController car = Play.HitWall();
         Assert.True(car.blockedByWall);
         Assert.Equal(0, car.forwardSign);
         float x = car.transform.position.x;
@@ -60,6 +57,21 @@ public class DriveTests
         Engine.Frames(60);
         Assert.Equal(1, car.forwardSign);
         Assert.False(car.blockedByWall);
+    }
+
+    [Fact]
+    public void BothButtonsAtAWallBackUpAndSteeringComesBack()
+    {
+        Play.Start();
+        Play.RunGame(1);
+        ScrCarController car = Play.HitWall();
+        ScrChracterManager.instance.ControlSelectedCar(1);
+        ScrChracterManager.instance.ControlSelectedCar(2);
+        Engine.Frames(130);
+        Assert.False(car.blockedByWall);
+        ScrChracterManager.instance.ControlSelectedCar(-2);
+        Engine.Frames(1);
+        Assert.Equal(1, car.rotateSign);
     }
 
     [Fact]
@@ -78,6 +90,8 @@ public class DriveTests
         cam.CameraShok_Oncrash();
         Engine.Frames(10);
         Assert.NotEqual(before, cam.transform.rotation);
+        Engine.Frames(70);
+        Assert.InRange(cam.cam.transform.eulerAngles.x, 37f, 43f);
         cam.CameraOnCrash(true);
         Assert.True(cam.animator.GetBool("crash"));
     }

@@ -61,6 +61,18 @@ public static class Play
         return ScrChracterManager.instance.lastSelectedCar.model.GetComponent<ScrCarController>();
     }
 
+    /// <summary>
+    /// Drives the player's car head-on into a building's wall, until the wall stops it.
+    /// </summary>
+    public static ScrCarController HitWall()
+    {
+        ScrCarController car = Car();
+        car.transform.position = new Vector3(0, 0, 19);
+        car.transform.rotation = Quaternion.Euler(0, 90, 0);
+        for (int i = 0; i < 200 && !car.blockedByWall; i++) Engine.Frame();
+        return car;
+    }
+
     public static void RunGame(int frames = 1)
     {
         ScrGuiManager.instance.Switch(SectionEnum.game);

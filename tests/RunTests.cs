@@ -11,10 +11,7 @@ public class RunTests
     /// </summary>
     static ScrCarController StopAtWall()
     {
-        ScrCarController car = Play.Car();
-        car.transform.position = new Vector3(0, 0, 19);
-        car.transform.rotation = Quaternion.Euler(0, 90, 0);
-        for (int i = 0; i < 200 && !car.blockedByWall; i++) Engine.Frame();
+        ScrCarController car = Play.HitWall();
         Engine.Frames(2);
         return car;
     }
@@ -143,6 +140,10 @@ public class RunTests
         Assert.True(Gm.isWasted);
         WaitForGameOverPanel();
         Assert.Equal("Wasted", Play.Text("GameOverLbl"));
+        Play.Click("PlayAgainBtn", 2);
+        Assert.Equal(100, car.health);
+        Assert.False(Gm.isWasted);
+        Assert.InRange(Gm.earnedScore, 0, 10);
     }
 
     [Fact]
@@ -184,7 +185,8 @@ public class RunTests
     public void PauseResumesAndTheMenuResetsTheRun()
     {
         Play.Start();
-        Play.Click("PlayBtn", 300);
+        Play.Click("PlayBtn", 400);
+        Assert.Contains(ScrGuiManager.instance.felonyRates, f => f.activeSelf);
         ScrAiSpawner.instance.Spawn(Play.Car().transform.position + new Vector3(0, 0, 20));
         Play.Click("PauseBtn", 2);
         Assert.Equal(0f, Time.timeScale);
@@ -205,6 +207,7 @@ public class RunTests
         Assert.Equal(ScrCameraController.instance.minFov, ScrCameraController.instance.cam.fieldOfView);
         Assert.True(Play.Find("MainMenu").activeSelf);
         Assert.False(Play.Find("InGameUI").activeSelf);
+        Assert.DoesNotContain(ScrGuiManager.instance.felonyRates, f => f.activeSelf);
         Play.Click("PlayBtn", 2);
         Assert.Equal(0, Gm.earnedScore);
     }
