@@ -288,14 +288,17 @@ public static class Scene
         GameObject garageBtn = Button("GarageBtn", menu.transform, Section(SectionEnum.garage));
         Hide(garageBtn, menu);
         Open(garageBtn, garage);
-        GameObject giftMenuBtn = Button("GiftMenuBtn", menu.transform, Section(SectionEnum.GiftPanel));
-        Hide(giftMenuBtn, menu);
-        Open(giftMenuBtn, giftPanel);
+        // The gift button is shown from zero scale only when ChekGift or ChekFreeGiftCar offers it.
+        gui.giftBtn = Button("GiftBtn", menu.transform, Section(SectionEnum.GiftPanel));
+        gui.giftBtn.AddComponent<TweenScale>().from = Vector3.zero;
+        gui.giftBtn.transform.localScale = Vector3.zero;
+        Hide(gui.giftBtn, menu);
+        Open(gui.giftBtn, giftPanel);
         gui.getFreeCashBtn = Button("FreeCashBtn", menu.transform, Section(SectionEnum.CashGiftPanel));
-        gui.getFreeCashBtn.AddComponent<TweenScale>().from = new Vector3(0.8f, 0.8f, 1);
+        gui.getFreeCashBtn.AddComponent<TweenScale>().from = Vector3.zero;
         Hide(gui.getFreeCashBtn, menu);
         Open(gui.getFreeCashBtn, cashPanel);
-        gui.timeLeftToGetFreeCash = Label("TimeLeftToGetFreeCashLbl", gui.getFreeCashBtn.transform);
+        gui.timeLeftToGetFreeCash = Label("TimeLeftToGetFreeCashLbl", menu.transform);
         GameObject settingBtn = Button("SettingBtn", menu.transform, Call(gui, "ChekBackBtnInSetting"));
         Hide(settingBtn, menu);
         Open(settingBtn, settingPanel);
@@ -305,7 +308,7 @@ public static class Scene
         gui.loginBtn = Button("LoginBtn", menu.transform, Call(lbm, "Login"));
         gui.profileBtn = Button("ProfileBtn", topBar.transform);
         Open(gui.profileBtn, profile);
-        gui.shopBtn = Button("ShopBtn", menu.transform);
+        gui.shopBtn = Button("ShopBtn", menu.transform, Call(iap, "GetStoreInfo"), Call(gui, "UpdateShopItems"));
         Open(gui.shopBtn, shop);
         Button("QuitBtn", menu.transform, Call(gui, "QuitGame"));
         Button("RandomScoreBtn", board.transform, Call(lbm, "SetRandomScore"));
@@ -332,10 +335,6 @@ public static class Scene
         }
         GameObject again = Button("PlayAgainBtn", gameOver.transform, Section(SectionEnum.menu), Section(SectionEnum.game));
         Hide(again, gameOver);
-        gui.giftBtn = Button("GiftBtn", gameOver.transform, Section(SectionEnum.GiftPanel));
-        gui.giftBtn.AddComponent<TweenScale>().from = Vector3.zero;
-        Hide(gui.giftBtn, gameOver);
-        Open(gui.giftBtn, giftPanel);
 
         // Garage.
         gui.garageBg = Go("GarageBg", garage.transform).AddComponent<UITexture>();
@@ -389,11 +388,18 @@ public static class Scene
         // Shop.
         ScrShopItemUI[] items = new ScrShopItemUI[7];
         string[] itemNames = { "premium01", "noAds", "timeshift15", "timeshift30", "shield", "allCars", "allPatterns" };
+        string[] itemIds = { "premium01", "noAds", "timeshift15", "timeshift30", "shield", "carsPack01", "patternPack01" };
+        ProductType[] itemTypes =
+        {
+            ProductType.LifetimeVG, ProductType.LifetimeVG, ProductType.SingleUsePackVG, ProductType.SingleUsePackVG,
+            ProductType.SingleUseVG, ProductType.LifetimeVG, ProductType.LifetimeVG,
+        };
         for (int i = 0; i < items.Length; i++)
         {
             items[i] = Go("Shop_" + itemNames[i], shop.transform).AddComponent<ScrShopItemUI>();
             items[i].priceLbl = Label(itemNames[i] + "PriceLbl", items[i].transform);
             items[i].itemCountLbl = Label(itemNames[i] + "CountLbl", items[i].transform);
+            Button(itemNames[i] + "BuyBtn", items[i].transform, Call(iap, "BuyItem", itemIds[i], itemTypes[i]));
         }
         gui.premium01 = items[0];
         gui.noAds = items[1];
@@ -402,7 +408,9 @@ public static class Scene
         gui.shield = items[4];
         gui.allCars = items[5];
         gui.allPatterns = items[6];
-        Button("ShopBackBtn", shop.transform);
+        GameObject shopBack = Button("ShopBackBtn", shop.transform);
+        Hide(shopBack, shop);
+        Back(gui.shopBtn, shopBack);
 
         // The back key: the button pressed names the button that Escape clicks.
         Back(play, gui.pauseBtn);
@@ -413,7 +421,6 @@ public static class Scene
         Back(pauseSetting, gui.backToIngameMenuBtn);
         Back(gui.backToIngameMenuBtn, resume);
         Back(garageBtn, garageBack);
-        Back(giftMenuBtn, giftBack);
         Back(gui.giftBtn, giftBack);
         Back(gui.getFreeCashBtn, cashBack);
         Back(gui.leaderBoardBtn, gui.leaderboardBackbtn.gameObject);

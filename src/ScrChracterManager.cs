@@ -175,6 +175,7 @@ public class ScrChracterManager : MonoBehaviour
 
         carsCategory[modelNum].model.gameObject.SetActive(true);
         currentCar = carsCategory[modelNum].model;
+        ScrGuiManager.instance.garageCamera.GetComponent<ScrGarageCamera>().SetPosition(currentCar.localPosition);
         ScrGuiManager.instance.inGameCamera.GetComponent<ScrCameraController>().target = currentCar.GetComponent<ScrCarController>().car.transform;
         ScrGuiManager.instance.setGarageCarName(carsCategory[modelNum].data.name, carsCategory[modelNum].data.type, carsCategory[modelNum].data.description);
         if (carsCategory[modelNum].data.isLock)

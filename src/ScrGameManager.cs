@@ -129,6 +129,8 @@ public class ScrGameManager : MonoBehaviour {
 		ScrChracterManager.instance.SaveCharactersData ();
 		giftMachine.StartRoller (ScrChracterManager.instance.carsCategory [GiftNum].data.type, sub);
 		ScrGuiManager.instance.startRollerBtn.SetActive (false);
+		// The gift button offers the next spin only if it can be paid.
+		ScrGuiManager.instance.ChekGift ();
 	}
 
 	public	void	GetCustomeGiftCar (int num) {

@@ -108,6 +108,8 @@ public class ScrGiftMachine : MonoBehaviour
 
     public void ShowGift() {
         go = Instantiate(ScrChracterManager.instance.lastSelectedCar.model.GetComponent<ScrCarController>().carOpen, Vector3.zero, Quaternion.identity) as GameObject;
+        // The garage turns carOpen off for a locked car, so the clone is shown here.
+        go.SetActive(true);
 
         Vector3 t = new Vector3(-90, 0, 0);
         go.transform.localRotation = Quaternion.Euler(t);

@@ -618,7 +618,15 @@ public class ScrGuiManager : MonoBehaviour
     //Shop Panel
     public void UpdateShopItems()
     {
-
+        // Each item shows its market price and how many the player owns.
+        ScrShopItemUI[] items = { premium01, noAds, timeshift15, timeshift30, shield, allCars, allPatterns };
+        string[] itemIds = { "premium01", "noAds", "timeshift15", "timeshift30", "shield", "carsPack01", "patternPack01" };
+        for (int i = 0; i < items.Length; i++)
+        {
+            Soomla.Store.VirtualGood good = Soomla.Store.StoreInfo.Goods.Find(g => g.ItemId == itemIds[i]);
+            items[i].priceLbl.text = ((Soomla.Store.PurchaseWithMarket)good.PurchaseType).MarketItem.Price.ToString();
+            items[i].itemCountLbl.text = Soomla.Store.StoreInventory.GetItemBalance(itemIds[i]).ToString();
+        }
     }
     //Quite game
     public void QuitGame()

@@ -51,6 +51,12 @@ public class GarageTests
         Chr.UpdateCurrentCarInGarage(5);
         Chr.ShowCurrentCarInGarage();
         Assert.Equal(0, Chr.modelNum);
+        Play.Click("NextCarBtn", 2);
+        Assert.Equal(Chr.carsCategory[1].model.localPosition.x, Play.Find("GarageCamera").transform.position.x);
+        Play.Click("GarageBackBtn", 30);
+        Play.Click("GarageBtn", 30);
+        Assert.Equal("Falcon", Play.Text("GarageCarNameLbl"));
+        Assert.True(Play.Find("SelectCarBtn").activeSelf);
     }
 
     [Fact]
@@ -95,8 +101,14 @@ public class GarageTests
         StoreInventory.GiveItem("car_5", 1);
         Play.Find("GameSetting").GetComponent<ScrGameSetting>().RestorePurchases();
         Assert.False(Chr.carsCategory[5].data.isLock);
-        Play.Find("IAP").GetComponent<ScrIAPController>().GetStoreInfo();
+        StoreInventory.GiveItem("shield", 2);
+        Play.Click("ShopBtn", 30);
         Assert.Equal(1, SoomlaStore.InventoryRefreshes);
+        Assert.Equal("4.99", Play.Text("premium01PriceLbl"));
+        Assert.Equal("0", Play.Text("premium01CountLbl"));
+        Assert.Equal("2", Play.Text("shieldCountLbl"));
+        Play.Click("ShopBackBtn", 30);
+        Assert.False(Play.Find("ShopPanel").activeSelf);
         ScrIAPController.IAP_END();
         Assert.False(SoomlaStore.IabServiceStarted);
         Assert.False(ScrIAPController.success);

@@ -9,7 +9,15 @@ public class GiftTests
     public void TheFirstGiftIsCarSevenForFreeAndIsShown()
     {
         Play.Start();
-        Play.Click("GiftMenuBtn", 20);
+        Transform giftBtn = Play.Find("GiftBtn").transform;
+        Assert.Equal(Vector3.zero, giftBtn.lossyScale);
+        ScrGameData.instance.loseNum = 2;
+        Play.RunGame(2);
+        ScrGameManager.instance.Busted();
+        for (int i = 0; i < 400 && !Play.Find("GameOverMenu").activeSelf; i++) Engine.Frame();
+        Play.Click("GameOverMenuBtn", 90);
+        Assert.Equal(Vector3.one, giftBtn.lossyScale);
+        Play.Click("GiftBtn", 20);
         Assert.Equal("Free", Play.Text("RollerBtnLbl"));
         Play.Click("StartRollerBtn", 30);
         Assert.False(ScrChracterManager.instance.carsCategory[7].data.isLock);
@@ -33,11 +41,14 @@ public class GiftTests
     {
         Play.Start();
         ScrGameData.instance.isGetFreeCar = true;
-        ScrGameData.instance.playerMoney = 1200;
-        Play.Click("GiftMenuBtn", 20);
+        ScrGameData.instance.playerMoney = 900;
+        ScrGuiManager.instance.ChekGift();
+        Play.Click("GiftBtn", 70);
         Assert.Equal("500", Play.Text("RollerBtnLbl"));
         Play.Click("StartRollerBtn");
-        Assert.Equal(700, ScrGameData.instance.playerMoney);
+        Assert.Equal(400, ScrGameData.instance.playerMoney);
+        Play.Click("GiftBackBtn", 90);
+        Assert.Equal(Vector3.zero, Play.Find("GiftBtn").transform.localScale);
         int won = ScrGameManager.instance.GiftNum;
         Assert.True(ScrChracterManager.instance.carsCategory[won].data.asGift);
         Assert.False(ScrChracterManager.instance.carsCategory[won].data.isLock);
@@ -62,6 +73,9 @@ public class GiftTests
         Engine.Frames(cash * 3 + 30);
         Assert.Equal(cash, ScrGameData.instance.playerMoney);
         Assert.Equal(cash.ToString(), Play.Text("MoneyLbl"));
+        Play.Click("CashBackBtn", 60);
+        Assert.Equal(Vector3.zero, Play.Find("FreeCashBtn").transform.localScale);
+        Assert.True(Play.Find("TimeLeftToGetFreeCashLbl").activeInHierarchy);
         Engine.Frames(120 * 60);
         Assert.Equal("Get Free Cash!", Play.Text("TimeLeftToGetFreeCashLbl"));
     }
