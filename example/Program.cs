@@ -119,7 +119,7 @@ public static class Program
     }
 
     /// <summary>
-    /// The inspector: the object's position and rotation (Euler angles) and its components' simple
+    /// The inspector: the object's position, rotation (Euler angles) and scale and its components' simple
     /// public fields, a material by its colour.
     /// </summary>
     public static string Show(string objectName)
@@ -127,7 +127,7 @@ public static class Program
         GameObject go = Engine.Find(objectName);
         if (!go) return "no object " + objectName;
         string s = go.name + (go.activeInHierarchy ? "" : " (inactive)") + " at " + go.transform.position
-            + " rotation " + go.transform.eulerAngles;
+            + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale;
         foreach (Component c in go.GetComponents<Component>())
         {
             s += "\n  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : "") + ":";

@@ -236,8 +236,8 @@ public static class Scene
         lbm.maxGetRecord = 20;
         lbm.timeout = 5;
         gui.leaboardManager = lbm;
-        gui.LeaderBoardPrefabs = new ScrLeaderBoardPrefab[10];
-        for (int i = 0; i < 10; i++)
+        gui.LeaderBoardPrefabs = new ScrLeaderBoardPrefab[lbm.maxGetRecord];
+        for (int i = 0; i < lbm.maxGetRecord; i++)
             gui.LeaderBoardPrefabs[i] = Row("Row" + (i + 1), board.transform);
         gui.userLeaderBoardPrefabs = Row("UserRow", board.transform);
         gui.mainScrollList = board.transform;
@@ -314,8 +314,12 @@ public static class Scene
         Button("RandomScoreBtn", board.transform, Call(lbm, "SetRandomScore"));
         Button("CreateUserNameBtn", board.transform, Call(lbm, "ToCreateUserName"));
         gui.leaderboardBackbtn = Button("LeaderBoardBackBtn", board.transform, Call(lbm, "CancelLeaderboardProcess"), Section(SectionEnum.menu)).GetComponent<UIButton>();
-        Hide(gui.leaderboardBackbtn.gameObject, board);
-        Open(gui.leaderboardBackbtn.gameObject, menu);
+        // Played from the button's onClick list, which the leaderboard's timeout also runs.
+        foreach (UIPlayTween back in new[] { Show(gui.leaderboardBackbtn.transform, board, false), Show(gui.leaderboardBackbtn.transform, menu, true) })
+        {
+            back.trigger = Trigger.OnActivate;
+            gui.leaderboardBackbtn.onClick.Add(Call(back, "Play", true));
+        }
         gui.profileBackBtn = Button("ProfileBackBtn", profile.transform);
         Hide(gui.profileBackBtn, profile);
 
@@ -463,7 +467,9 @@ public static class Scene
         ScrBlockManager manager = road.AddComponent<ScrBlockManager>();
         road.AddComponent<AudioSource>();
         manager.startPoint = road.transform;
-        manager.deadPoint = Go("SideRoadEnd", road.transform, new Vector3(1000, 0, -50)).transform;
+        // The sections flow along their right axis: each one's end is upstream, and the dead point
+        // is downstream beyond the first.
+        manager.deadPoint = Go("SideRoadEnd", road.transform, new Vector3(1050, 0, 0)).transform;
         manager.maxBlockInOnView = 3;
         manager.dalayToCreateBlock = 0.1f;
         string[] names = { "Highway", "Desert" };
@@ -472,7 +478,7 @@ public static class Scene
         {
             GameObject section = Go(names[c] + "Section");
             ScrBlockController block = section.AddComponent<ScrBlockController>();
-            block.endPoint = Go(names[c] + "SectionEnd", section.transform, new Vector3(0, 0, 40)).transform;
+            block.endPoint = Go(names[c] + "SectionEnd", section.transform, new Vector3(-40, 0, 0)).transform;
             block.Speed = 5;
             ScrWaveController wave = section.AddComponent<ScrWaveController>();
             wave.trafficRownPoints = new ScrWaveController.TrafficRow[3];
@@ -480,7 +486,7 @@ public static class Scene
             {
                 wave.trafficRownPoints[r].rowPoints = new Transform[r + 2];
                 for (int p = 0; p < r + 2; p++)
-                    wave.trafficRownPoints[r].rowPoints[p] = Go(names[c] + "Row" + r + "Point" + p, section.transform, new Vector3(-4 + 4 * r, 0, 8 * p)).transform;
+                    wave.trafficRownPoints[r].rowPoints[p] = Go(names[c] + "Row" + r + "Point" + p, section.transform, new Vector3(-8 * p, 0, -4 + 4 * r)).transform;
             }
             Engine.MarkPrefab(section);
             manager.blocksCategory[c] = new ScrBlockManager.BlocksCategory { name = names[c], blocks = new[] { section.transform }, ambiance = new AudioClip(names[c] + "Ambience", 30) };
@@ -504,12 +510,21 @@ public static class Scene
         credits.startScrollAfter = 2;
         Go("LoadingBar", gui.connectionPanel.transform).AddComponent<UITexture>().gameObject.AddComponent<ScrLoadingBar>().time = 1;
         gui.moneyLbl.gameObject.AddComponent<ScrOnChangeLbl>();
-        gui.moneyLbl.gameObject.AddComponent<TweenScale>().to = new Vector3(1.3f, 1.3f, 1);
+        // A pop: out to 1.3 and back, then back to the beginning for the next change.
+        TweenScale pop = gui.moneyLbl.gameObject.AddComponent<TweenScale>();
+        pop.to = new Vector3(1.3f, 1.3f, 1);
+        pop.duration = 0.3f;
+        pop.animationCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
+        pop.onFinished.Add(Call(pop, "ResetToBeginning"));
         ScrPlayAudio sound = Go("GameOverSound", gameOver).AddComponent<ScrPlayAudio>();
         sound.root = gameOver;
         sound.clip = clip;
         sound.startdelay = 0.5f;
         sound.ignoreTimeScale = true;
+        // Plays once the panel has faded in; stops as it is left.
+        gameOver.GetComponent<TweenAlpha>().onFinished.Add(Call(sound, "Play"));
+        foreach (string leave in new[] { "GameOverMenuBtn", "PlayAgainBtn" })
+            Find<UIButton>(leave).onClick.Add(Call(sound, "Stop"));
         ScrRotator coin = Go("CoinIcon", topBar).AddComponent<ScrRotator>();
         coin._y = true;
         coin.rotateSpeed = 90;
@@ -537,7 +552,7 @@ public static class Scene
         port.sourceCamera = cam;
         port.topLeft = Go("ViewportTopLeft", cam.transform, cam.transform.position + cam.transform.forward * 10 + new Vector3(-2, 1, 0)).transform;
         port.bottomRight = Go("ViewportBottomRight", cam.transform, cam.transform.position + cam.transform.forward * 10 + new Vector3(2, -1, 0)).transform;
-        Go("ScoreText").AddComponent<teset>();
+        Go("ScoreText").AddComponent<teset>().codedText = "Player.CarChase..1234...";
         GameObject ball = Go("PhysicsBall", null, new Vector3(-500, 0, 0));
         ball.AddComponent<Rigidbody>();
         ball.AddComponent<movebyphysictest>().speed = 600;
@@ -637,6 +652,8 @@ public static class Scene
         row.placeLbl = Label(name + "PlaceLbl", row.transform);
         row.levelLbl = Label(name + "LevelLbl", row.transform);
         row.placeIcons = new[] { Go(name + "Gold", row.transform), Go(name + "Silver", row.transform), Go(name + "Bronze", row.transform) };
+        foreach (GameObject icon in row.placeIcons)
+            icon.SetActive(false);
         row.userAvetar = Go(name + "Avatar", row.transform).AddComponent<UITexture>();
         row.bgColor = Go(name + "Bg", row.transform).AddComponent<UITexture>();
         row.bgDefaultColor = Color.white;

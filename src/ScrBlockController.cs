@@ -30,6 +30,9 @@ public class ScrBlockController : MonoBehaviour
 
     public void StartMove()
     {
+        // Moves at the current wave's speed.
+        Speed = ScrBlockManager.instance.speed;
+        isStartMove = true;
     }
 
     public void Move()
@@ -48,5 +51,12 @@ public class ScrBlockController : MonoBehaviour
     {
         if (isStartMove && ScrGuiManager.instance.currentSection == SectionEnum.game)
             Move();
+        // Once past the dead point the section leaves the road, and the manager lays the next one
+        // at the road's end.
+        if (deadPoint && Vector3.Dot(deadPoint.position - tr.position, tr.right) < 0)
+        {
+            ScrBlockManager.instance.createdBlocks.Remove(tr);
+            Destroy(gameObject);
+        }
     }
 }

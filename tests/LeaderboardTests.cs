@@ -54,19 +54,25 @@ public class LeaderboardTests
         PostScore(server, "rival-one-token", 900);
         PostScore(server, "rival-one-token", 100);
         PostScore(server, "rival-two-token", 300);
+        for (int i = 1; i <= 9; i++)
+            PostScore(server, "rival-token-" + i, 10 * i);
         Play.Start();
         ScrGameData.instance.playerScore = 500;
         Play.Click("LeaderBoardBtn");
         Play.Find("Leaderboard").SendMessage("setAccessToken", Token);
         Assert.True(Play.Find("ConnectionPanel").activeSelf);
         ScrLeaderboardClient client = Play.Find("Leaderboard").GetComponent<ScrLeaderboardClient>();
-        WaitFor(() => client.allDataSet && client.usersThumbnail.Count == 3);
+        WaitFor(() => client.allDataSet && client.usersThumbnail.Count == 12);
         Engine.Frames(2);
         Assert.False(Play.Find("ConnectionPanel").activeSelf);
         Assert.Equal(new[] { "900", "500", "300" }, new[] { "Row1", "Row2", "Row3" }.Select(r => Play.Text(r + "ScoreLbl")));
         ScrLeaderBoardPrefab mine = ScrGuiManager.instance.LeaderBoardPrefabs[1];
         Assert.Equal(mine.bgSelectedColor, mine.bgColor.color);
-        Assert.Equal("Unregistered", Play.Text("Row4NameLbl"));
+        Assert.Equal("Unregistered", Play.Text("Row13NameLbl"));
+        Assert.Equal("10", Play.Text("Row12ScoreLbl"));
+        Assert.True(Play.Find("Row1Gold").activeSelf);
+        Assert.False(Play.Find("Row4Gold").activeSelf);
+        Assert.Empty(Engine.Errors);
         Assert.Equal("2", Play.Text("UserRowPlaceLbl"));
         Assert.Equal("500", Play.Text("UserRowScoreLbl"));
         Assert.Equal(8, ScrGuiManager.instance.LeaderBoardPrefabs[2].userAvetar.mainTexture.width);
@@ -95,6 +101,8 @@ public class LeaderboardTests
         Engine.Frames(320);
         Assert.Equal(SectionEnum.menu, ScrGuiManager.instance.currentSection);
         Assert.False(Play.Find("ConnectionPanel").activeSelf);
+        Assert.False(Play.Find("LeaderBoardPanel").activeSelf);
+        Assert.True(Play.Find("MainMenu").activeSelf);
 
         server.Refuse = false;
         Play.Click("LeaderBoardBtn");

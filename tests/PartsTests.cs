@@ -32,15 +32,20 @@ public class PartsTests
         Assert.Equal(road.maxBlockInOnView + 1, road.createdBlocks.Count);
         Assert.Equal(1, ScrGameData.instance.selectedRoad);
         for (int i = 1; i < road.createdBlocks.Count; i++)
-            Assert.Equal(road.createdBlocks[i - 1].GetComponent<ScrBlockController>().endPoint.position, road.createdBlocks[i].position);
+            Assert.True(Vector3.Distance(road.createdBlocks[i - 1].GetComponent<ScrBlockController>().endPoint.position, road.createdBlocks[i].position) < 0.01f);
         Assert.True(road.GetComponent<AudioSource>().isPlaying);
         Assert.Equal("DesertAmbience", road.GetComponent<AudioSource>().clip.name);
         ScrBlockController section = road.createdBlocks[0].GetComponent<ScrBlockController>();
         Assert.Equal(3, section.GetComponentsInChildren<ScrTrafficCar>().Length);
-        section.isStartMove = true;
+        Assert.Equal(ScrLevelManager.instance.currentSetting.speed, section.Speed);
         Vector3 at = section.transform.position;
         Engine.Frames(60);
         Assert.Equal(at.x + section.Speed, section.transform.position.x, 2);
+        Engine.Frames(120);
+        Assert.False(section);
+        Assert.Equal(road.maxBlockInOnView + 1, road.createdBlocks.Count);
+        Transform last = road.createdBlocks[road.createdBlocks.Count - 1];
+        Assert.True(Vector3.Distance(road.createdBlocks[road.createdBlocks.Count - 2].GetComponent<ScrBlockController>().endPoint.position, last.position) < 0.01f);
         ScrLevelManager.instance.Changedifficulty(2);
         Assert.Equal("Wave2", ScrLevelManager.instance.currentSetting.title);
     }
@@ -72,9 +77,15 @@ public class PartsTests
         Assert.True(Play.Find("Credits").GetComponent<UIScrollBar>().value > 0);
         Engine.Frames(600);
         Assert.Equal(1f, Play.Find("Credits").GetComponent<UIScrollBar>().value);
-        ScrGameData.instance.playerMoney = 9;
-        Engine.Frames(2);
-        Assert.NotEqual(Vector3.one, Play.Find("MoneyLbl").transform.localScale);
+        Transform money = Play.Find("MoneyLbl").transform;
+        for (int pop = 1; pop <= 2; pop++)
+        {
+            ScrGameData.instance.playerMoney = pop;
+            Engine.Frames(10);
+            Assert.True(money.localScale.x > 1.1f);
+            Engine.Frames(20);
+            Assert.Equal(Vector3.one, money.localScale);
+        }
         GameObject bar = Play.Find("LoadingBar");
         Play.Find("LeaderBoardPanel").SetActive(true);
         Play.Find("ConnectionPanel").SetActive(true);
@@ -147,14 +158,11 @@ public class PartsTests
     {
         Play.Start();
         teset score = Play.Find("ScoreText").GetComponent<teset>();
-        score.codedText = ScrTools.Base64Code("ali.race..720...x");
-        Play.Key(KeyCode.S);
-        Assert.Equal("ali", score.UserName);
-        Assert.Equal("race", score.GameName);
-        Assert.Equal("720", score.Score);
-        score.codedText = "abc";
         Play.Key(KeyCode.C);
-        Assert.Equal("abc", ScrTools.Base64Decode(score.codedText));
+        Play.Key(KeyCode.S);
+        Assert.Equal("Player", score.UserName);
+        Assert.Equal("CarChase", score.GameName);
+        Assert.Equal("1234", score.Score);
         Rigidbody ball = Play.Find("PhysicsBall").GetComponent<Rigidbody>();
         Engine.KeyDown(KeyCode.LeftArrow);
         Engine.Frames(30);

@@ -155,7 +155,12 @@ public class RunTests
         Engine.Frames(60);
         Assert.InRange(Time.timeScale, 0.2f, 0.6f);
         Assert.False(Play.Find("GameOverMenu").activeSelf);
-        WaitForGameOverPanel();
+        for (int i = 0; i < 400 && Play.Find("GameOverMenu").GetComponent<UIPanel>().alpha < 1; i++) Engine.Frame();
+        AudioSource sound = Play.Find("GameOverSound").GetComponent<AudioSource>();
+        Engine.Frames(25);
+        Assert.True(!sound || sound.oneShotCount == 0);
+        Engine.Frames(10);
+        Assert.Equal(1, Play.Find("GameOverSound").GetComponent<AudioSource>().oneShotCount);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("Busted", Play.Text("GameOverLbl"));
         Assert.Equal("Top : " + ScrGameData.instance.playerScore, Play.Text("PlayerTopScoreLbl"));

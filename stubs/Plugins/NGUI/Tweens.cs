@@ -1,5 +1,7 @@
 // Stand-in for the NGUI plug-in's tweens: from, to and duration in real time, played forward or
-// in reverse; UIPlayTween plays its target's tweens.
+// in reverse, shaped by animationCurve, running onFinished when a play ends; UIPlayTween plays its
+// target's tweens.
+using System.Collections.Generic;
 using UnityEngine;
 using AnimationOrTween;
 
@@ -10,6 +12,9 @@ public abstract class UITweener : MonoBehaviour
     public float tweenFactor;
     /// <summary>1 playing forward, -1 in reverse, 0 at rest.</summary>
     public int playing;
+    /// <summary>The value applied is this curve at the factor; linear unless the designer shapes it.</summary>
+    public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
     int lastDirection = 1;
     /// <summary>Set by UIPlayTween: the object that goes inactive when a play in this direction ends.</summary>
     internal GameObject disableTarget;
@@ -27,7 +32,7 @@ public abstract class UITweener : MonoBehaviour
     public void ResetToBeginning()
     {
         tweenFactor = lastDirection < 0 ? 1f : 0f;
-        OnUpdate(tweenFactor);
+        OnUpdate(animationCurve.Evaluate(tweenFactor));
     }
 
     void Update()
@@ -35,10 +40,11 @@ public abstract class UITweener : MonoBehaviour
         if (playing == 0) return;
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         tweenFactor = duration > 0 ? Mathf.Clamp01(tweenFactor + playing * dt / duration) : (playing > 0 ? 1f : 0f);
-        OnUpdate(tweenFactor);
+        OnUpdate(animationCurve.Evaluate(tweenFactor));
         if (tweenFactor != (playing > 0 ? 1f : 0f)) return;
         int finished = playing;
         playing = 0;
+        EventDelegate.Execute(onFinished);
         if (finished == disableAfter && disableTarget) disableTarget.SetActive(false);
     }
 
