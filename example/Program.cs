@@ -69,11 +69,20 @@ public static class Program
     /// <summary>
     /// A button a touch can reach: active, and at no zero scale on the way up.
     /// </summary>
-    static bool OnScreen(GameObject go) =>
-        go.activeInHierarchy && go.transform.lossyScale.x != 0 && go.transform.lossyScale.y != 0;
+    static bool OnScreen(GameObject go)
+    {
+        Vector3 scale = go.transform.lossyScale;
+        return go.activeInHierarchy && scale.x != 0 && scale.y != 0;
+    }
 
-    static float[] Numbers(string arg) =>
-        arg.Split(',').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+    /// <summary>
+    /// A Vector2 or Vector3 from "x,y" or "x,y,z".
+    /// </summary>
+    static object Vector(Type type, string arg)
+    {
+        float[] n = arg.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+        return type == typeof(Vector2) ? new Vector2(n[0], n[1]) : new Vector3(n[0], n[1], n[2]);
+    }
 
     /// <summary>
     /// Sends a message as a button or a plug-in's callback would, the argument converted to the
@@ -99,8 +108,7 @@ public static class Program
             .Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
         object value = type.IsEnum ? Enum.Parse(type, arg)
             : type == typeof(string) ? arg
-            : type == typeof(Vector2) ? new Vector2(Numbers(arg)[0], Numbers(arg)[1])
-            : type == typeof(Vector3) ? new Vector3(Numbers(arg)[0], Numbers(arg)[1], Numbers(arg)[2])
+            : type == typeof(Vector2) || type == typeof(Vector3) ? Vector(type, arg)
             : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         go.SendMessage(method, value);
     }
@@ -119,8 +127,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The inspector: the object's position, rotation (Euler angles) and scale and its components' simple
-    /// public fields, a material by its colour.
+    /// The inspector: the object's position, rotation (Euler angles) and scale, and its components'
+    /// simple public fields, a material by its colour.
     /// </summary>
     public static string Show(string objectName)
     {

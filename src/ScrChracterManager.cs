@@ -62,7 +62,6 @@ public class ScrChracterManager : MonoBehaviour
             carsCategory[i].model.GetComponent<ScrCarController>().UpdateData(carsCategory[i].data);
             allCars.Add(carsCategory[i].model);
         }
-        LoadCharacterData();
 
         // Collects unlocked-or-not cars flagged asGift, after the merge, so gift entries share the
         // merged objects in carsCategory.

@@ -14,7 +14,7 @@ public class GiftTests
         ScrGameData.instance.loseNum = 2;
         Play.RunGame(2);
         ScrGameManager.instance.Busted();
-        for (int i = 0; i < 400 && !Play.Find("GameOverMenu").activeSelf; i++) Engine.Frame();
+        Play.WaitForGameOverPanel();
         Play.Click("GameOverMenuBtn", 90);
         Assert.Equal(Vector3.one, giftBtn.lossyScale);
         Play.Click("GiftBtn", 20);

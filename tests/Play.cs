@@ -73,6 +73,12 @@ public static class Play
         return car;
     }
 
+    public static void WaitForGameOverPanel()
+    {
+        for (int i = 0; i < 400 && !Find("GameOverMenu").activeSelf; i++) Engine.Frame();
+        Engine.Frames(20);
+    }
+
     public static void RunGame(int frames = 1)
     {
         ScrGuiManager.instance.Switch(SectionEnum.game);

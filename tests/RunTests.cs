@@ -16,12 +16,6 @@ public class RunTests
         return car;
     }
 
-    static void WaitForGameOverPanel()
-    {
-        for (int i = 0; i < 400 && !Play.Find("GameOverMenu").activeSelf; i++) Engine.Frame();
-        Engine.Frames(20);
-    }
-
     [Fact]
     public void ScoreGrowsWithTimeAndRaisesTheFelonyLevel()
     {
@@ -138,7 +132,7 @@ public class RunTests
         car.SendMessage("ApplyDamage", 60f);
         Assert.True(car.isWasted);
         Assert.True(Gm.isWasted);
-        WaitForGameOverPanel();
+        Play.WaitForGameOverPanel();
         Assert.Equal("Wasted", Play.Text("GameOverLbl"));
         Play.Click("PlayAgainBtn", 2);
         Assert.Equal(100, car.health);
@@ -179,7 +173,7 @@ public class RunTests
             Gm.Busted();
         }
         Assert.Equal(Gm.showAdsAfterDieNum, ScrGameData.instance.loseNum);
-        WaitForGameOverPanel();
+        Play.WaitForGameOverPanel();
         Assert.Equal(UIButtonColor.State.Disabled, Play.Find("WatchAdBtn").GetComponent<UIButton>().state);
         Play.Click("PlayAgainBtn", 2);
         Assert.Equal(SectionEnum.game, ScrGuiManager.instance.currentSection);
