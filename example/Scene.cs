@@ -30,6 +30,7 @@ public static class Scene
 
         ScrGameData data = Go("GameData").AddComponent<ScrGameData>();
         data.audioVolume = 1f;
+        data.qualityLevel = 2;
         data.color = Color.white;
         GameObject data2 = Go("GameData_v2");
         data2.AddComponent<ScrGameData_v2>();
@@ -193,7 +194,6 @@ public static class Scene
             chr.carsCategory[i] = c;
         }
         chr.spincar = garage.AddComponent<ScrSpinWithMouse2>();
-        chr.spincar.target = grid.transform;
         chr.spincar.allowDrag = true;
 
         // City blocks.
@@ -268,10 +268,12 @@ public static class Scene
         Button("AABtn", settingPanel.transform, Call(setting, "ActiveAAByUi"));
         for (int i = 0; i < 3; i++)
             Button("ResolutionBtn" + i, settingPanel.transform, Call(setting, "SetResolution", i));
-        // Both sliders start where the start leaves them: the screen's own size and full volume.
+        // Both sliders start at the screen's own size and full volume; the start moves the
+        // resolution slider to the saved size.
         UISlider resSlider = Go("ResolutionSlider", settingPanel.transform).AddComponent<UISlider>();
         resSlider.value = 1f;
         resSlider.onChange.Add(Call(setting, "SetResolutionUseUiSlider"));
+        setting.resolutionSlider = resSlider;
         UISlider volSlider = Go("VolumeSlider", settingPanel.transform).AddComponent<UISlider>();
         volSlider.value = 1f;
         volSlider.onChange.Add(new EventDelegate(setting, "SoundsControle", new EventDelegate.Parameter(volSlider, "value")));

@@ -127,6 +127,7 @@ public class ScrChracterManager : MonoBehaviour
         carsCategory[model].model.gameObject.SetActive(true);
         carsCategory[model].model.GetComponent<ScrCarController>().Reset();
         currentCar = carsCategory[model].model;
+        spincar.target = currentCar;
         // lastSelectedCar is a deep copy that keeps the model, so ShowCurrentCarInGarage finds it
         // by its model.
         lastSelectedCar = carsCategory[model].deepCopy();
@@ -145,6 +146,7 @@ public class ScrChracterManager : MonoBehaviour
         modelNum = x;
         typeNum = 0;
         currentCar = carsCategory[modelNum].model;
+        spincar.target = currentCar;
         ScrGuiManager.instance.inGameCamera.GetComponent<ScrCameraController>().target = currentCar.GetComponent<ScrCarController>().car.transform;
         ScrGuiManager.instance.setGarageCarName(carsCategory[modelNum].data.name, carsCategory[modelNum].data.type, carsCategory[modelNum].data.description);
         if (carsCategory[modelNum].data.isLock)
@@ -174,6 +176,7 @@ public class ScrChracterManager : MonoBehaviour
 
         carsCategory[modelNum].model.gameObject.SetActive(true);
         currentCar = carsCategory[modelNum].model;
+        spincar.target = currentCar;
         ScrGuiManager.instance.garageCamera.GetComponent<ScrGarageCamera>().SetPosition(currentCar.localPosition);
         ScrGuiManager.instance.inGameCamera.GetComponent<ScrCameraController>().target = currentCar.GetComponent<ScrCarController>().car.transform;
         ScrGuiManager.instance.setGarageCarName(carsCategory[modelNum].data.name, carsCategory[modelNum].data.type, carsCategory[modelNum].data.description);

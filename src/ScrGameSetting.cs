@@ -11,6 +11,7 @@ public class ScrGameSetting : MonoBehaviour {
 	int	height;
 	int	width;
 	public bool	isUsingAA;
+	public UISlider	resolutionSlider;
 	int currentResolution;
 	int lastResolutionSliderValue = 1;
 	int tempLastResolutionSliderValue = 1;
@@ -56,6 +57,8 @@ public class ScrGameSetting : MonoBehaviour {
 		// The screen's own size, the last entry, is the one in use.
 		currentResolution = lastResolutionSliderValue = tempLastResolutionSliderValue = selectedResolutions.Length - 1;
 		float	level = (float)ScrGameData.instance.qualityLevel / (selectedResolutions.Length - 1);
+		// The slider's onChange applies the saved size.
+		resolutionSlider.value = level;
 	}
 
 	public	void	ActiveAAByUi () {

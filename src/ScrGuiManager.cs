@@ -148,8 +148,9 @@ public class ScrGuiManager : MonoBehaviour
     
     void Start()
     {
-        // A new scene starts in the menu.
+        // A new scene starts in the menu, offering the gift when the loaded save allows it.
         Switch(SectionEnum.menu);
+        ChekGift();
     }
 
     public void Switch(SectionEnum to)

@@ -69,10 +69,11 @@ public class GarageTests
         Engine.Frames(2);
         Assert.Equal(2, Chr.modelNum);
         Assert.Equal("Viper", Play.Text("GarageCarNameLbl"));
-        ScrSpinWithMouse2 spin = Chr.spincar;
-        Quaternion before = spin.target.localRotation;
-        spin.SendMessage("OnDrag", new Vector2(40, 0));
-        Assert.NotEqual(before, spin.target.localRotation);
+        Transform viper = Chr.currentCar;
+        Quaternion before = viper.localRotation;
+        Chr.spincar.SendMessage("OnDrag", new Vector2(40, 0));
+        Assert.NotEqual(before, viper.localRotation);
+        Assert.Equal(Quaternion.identity, Play.Find("GarageGrid").transform.localRotation);
         ScrSlideChangeValueSmooth stat = Play.Find("SpeedStat").GetComponent<ScrSlideChangeValueSmooth>();
         stat.ShowSelectedChrDetails(50, 100);
         Engine.Frames(90);

@@ -23,6 +23,7 @@ public class StartTests
         Assert.Equal(1f, AudioListener.volume);
         Assert.True(Play.Find("AudioIconOn").activeSelf);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        Assert.Equal(1280, Screen.width);
         Assert.Empty(Engine.Errors);
     }
 
@@ -53,6 +54,7 @@ public class StartTests
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
         Assert.Equal(0, ScrGameData.instance.qualityLevel);
+        Assert.Equal(213, Screen.width);
         Assert.Equal(8, QualitySettings.antiAliasing);
     }
 
@@ -71,6 +73,8 @@ public class StartTests
         Assert.Equal(777, ScrGameData.instance.playerMoney);
         Assert.Equal(2, ScrGameData.instance.loseNum);
         Assert.Equal("1234", Play.Text("PlayerTopScoreLbl"));
+        Engine.Frames(60);
+        Assert.Equal(Vector3.one, Play.Find("GiftBtn").transform.lossyScale);
         Assert.False(ScrChracterManager.instance.carsCategory[3].data.isLock);
         Assert.True(ScrChracterManager.instance.carsCategory[4].data.isLock);
         Assert.Equal("Hornet", Play.Car().name);
