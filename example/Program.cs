@@ -132,22 +132,25 @@ public static class Program
     /// </summary>
     public static string Show(string objectName)
     {
-        GameObject go = Engine.Find(objectName);
-        if (!go) return "no object " + objectName;
-        string s = go.name + (go.activeInHierarchy ? "" : " (inactive)") + " at " + go.transform.position
-            + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale;
-        foreach (Component c in go.GetComponents<Component>())
+        // Each object of that name, as a spawned clone shares its name with the others.
+        string s = "";
+        foreach (GameObject go in Engine.AllObjects().FindAll(g => g.name == objectName))
         {
-            s += "\n  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : "") + ":";
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            s += (s == "" ? "" : "\n") + go.name + (go.activeInHierarchy ? "" : " (inactive)") + " at " + go.transform.position
+                + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale;
+            foreach (Component c in go.GetComponents<Component>())
             {
-                Type t = f.FieldType;
-                if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color))
-                    s += " " + f.Name + "=" + f.GetValue(c);
-                else if (f.GetValue(c) is Material m && m)
-                    s += " " + f.Name + ".color=" + m.color;
+                s += "\n  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : "") + ":";
+                foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    Type t = f.FieldType;
+                    if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color))
+                        s += " " + f.Name + "=" + f.GetValue(c);
+                    else if (f.GetValue(c) is Material m && m)
+                        s += " " + f.Name + ".color=" + m.color;
+                }
             }
         }
-        return s;
+        return s == "" ? "no object " + objectName : s;
     }
 }

@@ -327,7 +327,8 @@ public static class Scene
 
         // In game, pause and game over.
         gui.pauseBtn = Button("PauseBtn", inGame.transform, Section(SectionEnum.pauseMenu));
-        Open(gui.pauseBtn, pause);
+        // The game's pause is a toggle, and so is its panel.
+        Show(gui.pauseBtn.transform, pause, true).playDirection = Direction.Toggle;
         GameObject resume = Button("ResumeBtn", pause.transform, Section(SectionEnum.pauseMenu));
         Hide(resume, pause);
         GameObject pauseSetting = Button("PauseSettingBtn", pause.transform, Call(gui, "ChekBackBtnInSetting"));
@@ -525,7 +526,7 @@ public static class Scene
         sound.ignoreTimeScale = true;
         // Plays once the panel has faded in; stops as it is left.
         gameOver.GetComponent<TweenAlpha>().onFinished.Add(Call(sound, "Play"));
-        foreach (string leave in new[] { "GameOverMenuBtn", "PlayAgainBtn" })
+        foreach (string leave in new[] { "GameOverMenuBtn", "PlayAgainBtn", "PauseMenuBtn" })
             Find<UIButton>(leave).onClick.Add(Call(sound, "Stop"));
         ScrRotator coin = Go("CoinIcon", topBar).AddComponent<ScrRotator>();
         coin._y = true;

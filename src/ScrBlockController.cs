@@ -30,15 +30,14 @@ public class ScrBlockController : MonoBehaviour
 
     public void StartMove()
     {
-        // Moves at the current wave's speed.
-        Speed = ScrBlockManager.instance.speed;
         isStartMove = true;
     }
 
     public void Move()
     {
         // Moves along its own local right axis at Speed units per second, and only while the game
-        // section is active.
+        // section is active; Speed follows the current wave's speed every frame.
+        Speed = ScrBlockManager.instance.speed;
         tr.position += tr.right * Speed * Time.deltaTime;
     }
     void CalculateTrafficMinimumGap()

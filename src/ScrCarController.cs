@@ -160,7 +160,8 @@ public class ScrCarController : ScrController
     /// </summary>
     public void ApplyDamage(float damage)
     {
-        if (isWasted || ScrGuiManager.instance.currentSection != SectionEnum.game) return;
+        // Once the run has ended, busted or wasted, no damage counts.
+        if (isWasted || ScrGameManager.instance.isBusted || ScrGameManager.instance.isWasted || ScrGuiManager.instance.currentSection != SectionEnum.game) return;
         health = Mathf.Clamp(health - damage, 0, maxHealth);
         particleController.ActiveParticle(health / maxHealth);
         if (health > 0) return;

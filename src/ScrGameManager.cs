@@ -83,6 +83,7 @@ public class ScrGameManager : MonoBehaviour {
 		// not do.
 		giftMachine.Reset ();
 		whoBusting = string.Empty;
+		bustedTimer = 0;
 	}
 
 	public	void	StartGame () {

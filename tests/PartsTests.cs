@@ -48,6 +48,11 @@ public class PartsTests
         Assert.True(Vector3.Distance(road.createdBlocks[road.createdBlocks.Count - 2].GetComponent<ScrBlockController>().endPoint.position, last.position) < 0.01f);
         ScrLevelManager.instance.Changedifficulty(2);
         Assert.Equal("Wave2", ScrLevelManager.instance.currentSetting.title);
+        Engine.Frames(60);
+        foreach (Transform laid in road.createdBlocks)
+            Assert.Equal(road.speed, laid.GetComponent<ScrBlockController>().Speed);
+        for (int i = 1; i < road.createdBlocks.Count; i++)
+            Assert.True(Vector3.Distance(road.createdBlocks[i - 1].GetComponent<ScrBlockController>().endPoint.position, road.createdBlocks[i].position) < 0.01f);
     }
 
     [Fact]

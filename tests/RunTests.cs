@@ -129,6 +129,7 @@ public class RunTests
         Assert.Equal(40, car.health);
         Assert.True(car.particleController.particlesStruct[0].particle.gameObject.activeSelf);
         Assert.False(car.particleController.particlesStruct[1].particle.gameObject.activeSelf);
+        Gm.ChekBusted("cop1");
         car.SendMessage("ApplyDamage", 60f);
         Assert.True(car.isWasted);
         Assert.True(Gm.isWasted);
@@ -137,6 +138,7 @@ public class RunTests
         Play.Click("PlayAgainBtn", 2);
         Assert.Equal(100, car.health);
         Assert.False(Gm.isWasted);
+        Assert.Equal(0f, Gm.bustedTimer);
         Assert.InRange(Gm.earnedScore, 0, 10);
     }
 
@@ -144,12 +146,13 @@ public class RunTests
     public void GameOverSlowsTimeThenShowsThePanelAndSaves()
     {
         string dir = Play.Start();
-        Play.RunGame(70);
+        Play.Click("PlayBtn", 70);
         Gm.Busted();
+        Play.Car().SendMessage("ApplyDamage", 100f);
         Engine.Frames(60);
         Assert.InRange(Time.timeScale, 0.2f, 0.6f);
         Assert.False(Play.Find("GameOverMenu").activeSelf);
-        for (int i = 0; i < 400 && Play.Find("GameOverMenu").GetComponent<UIPanel>().alpha < 1; i++) Engine.Frame();
+        FadeIn();
         AudioSource sound = Play.Find("GameOverSound").GetComponent<AudioSource>();
         Engine.Frames(25);
         Assert.True(!sound || sound.oneShotCount == 0);
@@ -161,6 +164,19 @@ public class RunTests
         Assert.Equal("500 Cash To go", Play.Text("CashToWinCarLbl"));
         Assert.False(Play.Find("FelonyStar1").activeSelf);
         Assert.Contains("\"loseNum\":1", File.ReadAllText(Path.Combine(dir, "GameData.sav")));
+        // Left through the pause menu, the sound still waits its delay at the next game over.
+        Play.Key(KeyCode.Escape, 20);
+        Play.Click("PauseMenuBtn", 20);
+        Play.RunGame(1);
+        Gm.Wasted();
+        FadeIn();
+        Engine.Frames(25);
+        Assert.Equal(1, Play.Find("GameOverSound").GetComponent<AudioSource>().oneShotCount);
+    }
+
+    static void FadeIn()
+    {
+        for (int i = 0; i < 400 && Play.Find("GameOverMenu").GetComponent<UIPanel>().alpha < 1; i++) Engine.Frame();
     }
 
     [Fact]
@@ -193,6 +209,10 @@ public class RunTests
         Play.Click("ResumeBtn", 2);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(SectionEnum.game, ScrGuiManager.instance.currentSection);
+        Play.Click("PauseBtn", 20);
+        Play.Click("PauseBtn", 20);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Play.Find("PauseMenu").activeSelf);
         Play.Click("PauseBtn", 20);
         GameObject cop = ScrAiSpawner.instance.createdAiList[0];
         Play.Click("PauseMenuBtn", 20);
