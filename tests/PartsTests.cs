@@ -31,8 +31,7 @@ public class PartsTests
         Play.RunGame(240);
         Assert.Equal(road.maxBlockInOnView + 1, road.createdBlocks.Count);
         Assert.Equal(1, ScrGameData.instance.selectedRoad);
-        for (int i = 1; i < road.createdBlocks.Count; i++)
-            Assert.True(Vector3.Distance(road.createdBlocks[i - 1].GetComponent<ScrBlockController>().endPoint.position, road.createdBlocks[i].position) < 0.01f);
+        EndToEnd(road);
         Assert.True(road.GetComponent<AudioSource>().isPlaying);
         Assert.Equal("DesertAmbience", road.GetComponent<AudioSource>().clip.name);
         ScrBlockController section = road.createdBlocks[0].GetComponent<ScrBlockController>();
@@ -51,6 +50,11 @@ public class PartsTests
         Engine.Frames(60);
         foreach (Transform laid in road.createdBlocks)
             Assert.Equal(road.speed, laid.GetComponent<ScrBlockController>().Speed);
+        EndToEnd(road);
+    }
+
+    static void EndToEnd(ScrBlockManager road)
+    {
         for (int i = 1; i < road.createdBlocks.Count; i++)
             Assert.True(Vector3.Distance(road.createdBlocks[i - 1].GetComponent<ScrBlockController>().endPoint.position, road.createdBlocks[i].position) < 0.01f);
     }
