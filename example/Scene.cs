@@ -422,7 +422,7 @@ public static class Scene
         // The back key: the button pressed names the button that Escape clicks.
         Back(play, gui.pauseBtn);
         Back(again, gui.pauseBtn);
-        Back(gui.pauseBtn, resume);
+        Back(gui.pauseBtn, gui.pauseBtn);
         Back(resume, gui.pauseBtn);
         Back(settingBtn, gui.backToMenuBtn);
         Back(pauseSetting, gui.backToIngameMenuBtn);

@@ -213,6 +213,12 @@ public class RunTests
         Play.Click("PauseBtn", 20);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Play.Find("PauseMenu").activeSelf);
+        Play.Key(KeyCode.Escape, 20);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Play.Find("PauseMenu").activeSelf);
+        Play.Key(KeyCode.Escape, 20);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Play.Find("PauseMenu").activeSelf);
         Play.Click("PauseBtn", 20);
         GameObject cop = ScrAiSpawner.instance.createdAiList[0];
         Play.Click("PauseMenuBtn", 20);

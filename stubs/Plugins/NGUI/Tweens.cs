@@ -98,6 +98,7 @@ public class TweenColor : UITweener
 /// <summary>
 /// Plays the tweens on tweenTarget (and its children when includeChildren is set); on OnClick when
 /// its trigger says so. It can activate the target first and have it deactivated when a play ends.
+/// A toggle turns a tween that is playing back the other way, and plays one at rest to its far end.
 /// </summary>
 public class UIPlayTween : MonoBehaviour
 {
@@ -125,7 +126,7 @@ public class UIPlayTween : MonoBehaviour
         UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
         foreach (UITweener tw in tweens)
         {
-            if (playDirection == Direction.Toggle) tw.Play(tw.tweenFactor < 0.5f);
+            if (playDirection == Direction.Toggle) tw.Play(tw.playing != 0 ? tw.playing < 0 : tw.tweenFactor < 0.5f);
             else tw.Play(dir > 0);
             tw.disableTarget = go;
             tw.disableAfter = (int)disableWhenFinished;
