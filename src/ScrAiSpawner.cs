@@ -103,6 +103,7 @@ public class ScrAiSpawner : MonoBehaviour
         }
         else
         {
+            spawnRateTimer = 0;
             Spawn(difficultyRate);
         }
     }
@@ -124,6 +125,7 @@ public class ScrAiSpawner : MonoBehaviour
             {
                 GameObject ai = Instantiate(aiList[rate].aiPrefab, tr.position, Quaternion.identity) as GameObject;
                 ai.transform.rotation = Quaternion.LookRotation(tr.position, ai.transform.position);
+                ai.name = aiList[rate].aiPrefab.name;
                 createdAiList.Add(ai);
                 aiList[rate].createdNum++;
             }

@@ -40,6 +40,7 @@ public class ScrFPS : MonoBehaviour {
 
 	void LateUpdate () {
 
+		fastFps = (int)FpsCalculate();
 		
 		// Uses real time, so a changed time scale does not distort the count.
 		if (Time.realtimeSinceStartup - timeA <= 1) {

@@ -7,7 +7,7 @@ public class ScrFlare : MonoBehaviour {
 	}
 	
 	void	Update () {
-		// Turns to face whichever camera is rendering at the moment.
-		transform.LookAt(Camera.current.transform.position, transform.up);
+		// Turns to face the main camera; Camera.current is set only while a camera renders.
+		transform.LookAt(Camera.main.transform.position, transform.up);
 	}
 }

@@ -29,11 +29,11 @@ public class ScrRotator : MonoBehaviour
     {
         if (!isAscending)
         {
-            speed = Mathf.MoveTowards(speed, rotateSpeed, delta * Time.unscaledTime);
+            speed = Mathf.MoveTowards(speed, rotateSpeed, delta * Time.unscaledDeltaTime);
         }
         else
         {
-            speed = Mathf.MoveTowards(speed, maxSpeed, delta * Time.unscaledTime);
+            speed = Mathf.MoveTowards(speed, maxSpeed, delta * Time.unscaledDeltaTime);
         }
         tr.Rotate((Convert.ToInt16(_x) * speed) * Time.unscaledDeltaTime,
             (Convert.ToInt16(_y) * speed) * Time.unscaledDeltaTime,

@@ -37,6 +37,7 @@ public class ScrStaticObjects : MonoBehaviour
         else
         {
             generateTimer = 0;
+            health = maxHealth;
             CancelInvoke();
             mainBody.gameObject.SetActive(true);
             if (destroyedBody)

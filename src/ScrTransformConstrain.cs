@@ -207,7 +207,7 @@ public class ScrTransformConstrain : MonoBehaviour {
 				eulerLerp = Quaternion.Euler (defaultEuler);
 				// time here is the value left from the last frame that had a target, so the return
 				// speed depends on that.
-				tr.rotation = Quaternion.Lerp (tr.rotation, eulerLerp, rotationCurve.Evaluate (time));
+				tr.localRotation = Quaternion.Lerp (tr.localRotation, eulerLerp, rotationCurve.Evaluate (time));
 			}
 
 			return;
@@ -244,7 +244,7 @@ public class ScrTransformConstrain : MonoBehaviour {
 		print (rotationCurve.Evaluate(time));
 
 
-		tr.localRotation = Quaternion.Lerp(tr.localRotation, eulerLerp, rotationCurve.Evaluate(time));
+		tr.rotation = Quaternion.Lerp(tr.rotation, eulerLerp, rotationCurve.Evaluate(time));
 	}
 
 	public void LookAt() {

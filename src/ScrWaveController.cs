@@ -40,14 +40,17 @@ public class ScrWaveController : MonoBehaviour {
 
 
 	void OnEnable() {
-		// Runs on every enable, and lists are appended to, not cleared, so a re-enabled object
-		// adds to earlier selections.
+		// Runs on every enable; each wave chooses its points afresh.
 		CreateWave();
 	}
 
 	public void CreateWave() {
 		x = new List<int>();
 		x = ScrTools.RandomList(trafficRownPoints.Length);
+		selectedPoints.Clear();
+		rowSelect.Clear();
+		rowSelectCounter.Clear();
+		tempRowSelectCounter.Clear();
 		
 
 		for(int i = 0; i < x.Count; i ++) {
@@ -99,8 +102,11 @@ public class ScrWaveController : MonoBehaviour {
 			}
 		}
 	
+		// Without a level manager there is no car list, so only the points are chosen.
+		if (!ScrLevelManager.instance) {
+			return;
+		}
 		rc = new List<int>();
-		// The car list is read from the level manager even when it was absent above.
 		rc = ScrTools.RandomList(ScrLevelManager.instance.currentSetting.trafficCar.Length);
 
 		int carIndex = 0;

@@ -36,9 +36,9 @@ public class gd_ScrBlockController : MonoBehaviour {
 	void Start() {
 		if(allowToCreateTraffic) {
 			
-			// Range with an int max is exclusive, so the last car type is never the first pick; an
-			// empty list makes the first index invalid.
-			int j = Random.Range(0, trafficCars.Count - 1);
+			// Range with an int max is exclusive, so any car type can be the first pick; an empty
+			// list makes the first index invalid.
+			int j = Random.Range(0, trafficCars.Count);
 			for(int i = 0; i < trafficInitPoints.Count; i ++) {
 				
 				// createdCount lives on the shared TrafficCar entry, so maxCount caps cars across

@@ -140,10 +140,14 @@ public class gd_ScrBlockManager : MonoBehaviour {
 
 	public void ClearCreatedBlocks() {
 		foreach (BlocksStruct b in createdBlocks) {
-			// Hands the block back to the pool, as LodManager does, for the next run.
+			// Hands the block back to its pools, as LodManager does, for the next run.
 			b.block.GetComponent<gd_ScrBlockController>().ClearRoadBlocks();
 			b.block.SetActive(false);
-			blocksPrefab.Add(new Block(b.name, b.block, 0, 0, 0));
+			Block block = new Block(b.name, b.block, 0, 0, 0);
+			if (b.block.GetComponent<gd_ScrBlockController>().isBlockBeforStart) {
+				blockBeforStart.Add(block);
+			}
+			blocksPrefab.Add(block);
 		}
 		createdBlocks = new List<BlocksStruct>();
 	}

@@ -93,6 +93,8 @@ public class CityTests
         Engine.Frames(330);
         Assert.True(hydrant.mainBody.activeSelf);
         Assert.False(hydrant.destroyedBody.activeSelf);
+        hydrant.SendMessage("ApplyDamage", hydrant.maxDamage);
+        Assert.True(hydrant.mainBody.activeSelf);
     }
 
     [Fact]

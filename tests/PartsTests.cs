@@ -152,6 +152,16 @@ public class PartsTests
         Assert.True(Vector3.Angle(spot.transform.forward, spot.target.position - spot.transform.position) < 30);
         spot.useRotationCurve = true;
         Engine.Frames(2);
+        Transform target = spot.target;
+        spot.transform.parent = new GameObject("SpotMount").transform;
+        spot.transform.parent.rotation = Quaternion.Euler(0, 90, 0);
+        Engine.Frames(2);
+        Assert.True(Vector3.Angle(spot.transform.forward, target.position - spot.transform.position) < 1);
+        spot.target = null;
+        spot.retunToZeroOnNoTarget = true;
+        Engine.Frames(2);
+        Assert.True(Quaternion.Angle(Quaternion.identity, spot.transform.localRotation) < 1);
+        spot.target = target;
         spot.positionConstrain = spot.followTarget = true;
         Engine.Frames(1);
         Assert.Equal(spot.minDistance, Vector3.Distance(spot.transform.position, spot.target.position), 3);

@@ -39,7 +39,8 @@ public class Camera : Behaviour
             return null;
         }
     }
-    public static Camera current => main;
+    // Set only while a camera renders; nothing renders here, so it is null, as in Update.
+    public static Camera current => null;
 
     float TanHalfFov => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
