@@ -149,6 +149,7 @@ public static class Program
                     else if (f.GetValue(c) is Material m && m)
                         s += " " + f.Name + ".color=" + m.color;
                 }
+                if (c is UITexture ui && ui.mainTexture) s += " mainTexture=" + ui.mainTexture.width + "x" + ui.mainTexture.height;
             }
         }
         return s == "" ? "no object " + objectName : s;

@@ -11,10 +11,10 @@ public class OtherAppsWindow : MonoBehaviour {
 	/// platforms fail on the Java class calls.
 	/// </summary>
 	public void OpenOtherAppsPage (string devUri, string marketPack) {
-		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaClass javaClass = new AndroidJavaClass("com.Dalneto.UtilityPlugin.ShowOtherApps");
-		javaClass.CallStatic("OpenOtherAppsPage", new object[]{devUri, marketPack, currentActivity});
+		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+		using (AndroidJavaClass javaClass = new AndroidJavaClass("com.Dalneto.UtilityPlugin.ShowOtherApps"))
+			javaClass.CallStatic("OpenOtherAppsPage", new object[]{devUri, marketPack, currentActivity});
 	}
 
 	public void OpenTestOtherAppsPage() {

@@ -269,7 +269,7 @@ public class ScrLeaderboardClient : MonoBehaviour
         else
         {
             usersAvaNum++;
-            StartCoroutine(downloadAllUsersAvatar(users.data[usersAvaNum].avatar));
+            GetAllUsersAvetar(usersAvaNum);
         }
     }
 
@@ -281,11 +281,13 @@ public class ScrLeaderboardClient : MonoBehaviour
 
         if (www.error != null)
         {
+            usersAvaNum++;
+            GetAllUsersAvetar(usersAvaNum);
         }
         else
         {
             www.LoadImageIntoTexture(img);
-            usersAvatar.Insert(usersAvaNum, img);
+            usersAvatar.Add(img);
 
             if (usersAvaNum < ScrGuiManager.instance.LeaderBoardPrefabs.Length)
             {
@@ -316,7 +318,7 @@ public class ScrLeaderboardClient : MonoBehaviour
         else
         {
             usersThumbNum++;
-            StartCoroutine(downloadAllUsersThumbnail(users.data[usersThumbNum].thumbnail));
+            GetAllUsersThumbnail(usersThumbNum);
         }
     }
 
@@ -328,6 +330,8 @@ public class ScrLeaderboardClient : MonoBehaviour
 
         if (www.error != null)
         {
+            usersThumbNum++;
+            GetAllUsersThumbnail(usersThumbNum);
         }
         else
         {

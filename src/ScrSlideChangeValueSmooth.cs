@@ -29,8 +29,10 @@ public class ScrSlideChangeValueSmooth : MonoBehaviour
         time1 = 0.1f;
         timer1 = 0;
         isDone = false;
-        this.startDetailProgress();
+        // One animation at a time, eased from where the slider stands now.
+        CancelInvoke("startDetailProgress");
         tempValue = slider.value;
+        this.startDetailProgress();
     }
 
     private void startDetailProgress()

@@ -81,7 +81,9 @@ public class ScrSpinWithMouse2 : MonoBehaviour
             if (Mathf.Abs(deltaX) > 0.01f)
             {
                 deltaX = Mathf.Lerp(deltaX, 0f, 10f * Time.unscaledDeltaTime);
-                target.localRotation = Quaternion.Euler(0f, -deltaX, 0f) * target.localRotation;
+                // The drag turned this object itself when there is no target.
+                Transform t = target != null ? target : tr;
+                t.localRotation = Quaternion.Euler(0f, -deltaX, 0f) * t.localRotation;
             }
             else
             {

@@ -56,13 +56,15 @@ public class LeaderboardTests
         PostScore(server, "rival-two-token", 300);
         for (int i = 1; i <= 9; i++)
             PostScore(server, "rival-token-" + i, 10 * i);
+        server.SetPicture("rival-token-5", "https://client.imnumbers.com/v1/thumbnail/999.png");
+        server.SetPicture("rival-token-1", null);
         Play.Start();
         ScrGameData.instance.playerScore = 500;
         Play.Click("LeaderBoardBtn");
         Play.Find("Leaderboard").SendMessage("setAccessToken", Token);
         Assert.True(Play.Find("ConnectionPanel").activeSelf);
         ScrLeaderboardClient client = Play.Find("Leaderboard").GetComponent<ScrLeaderboardClient>();
-        WaitFor(() => client.allDataSet && client.usersThumbnail.Count == 12);
+        WaitFor(() => client.allDataSet && client.usersThumbnail.Count == 10);
         Engine.Frames(2);
         Assert.False(Play.Find("ConnectionPanel").activeSelf);
         Assert.Equal(new[] { "900", "500", "300" }, new[] { "Row1", "Row2", "Row3" }.Select(r => Play.Text(r + "ScoreLbl")));
@@ -76,6 +78,7 @@ public class LeaderboardTests
         Assert.Equal("2", Play.Text("UserRowPlaceLbl"));
         Assert.Equal("500", Play.Text("UserRowScoreLbl"));
         Assert.Equal(8, ScrGuiManager.instance.LeaderBoardPrefabs[2].userAvetar.mainTexture.width);
+        Assert.Equal(8, ScrGuiManager.instance.LeaderBoardPrefabs[8].userAvetar.mainTexture.width);
         Assert.Equal("Ready", Play.Text("ConnectionStateLbl"));
 
         Play.Click("RandomScoreBtn");

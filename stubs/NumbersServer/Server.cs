@@ -1,6 +1,7 @@
 // Stand-in for the Numbers leaderboard server (client.imnumbers.com/v1/), the game's server, not rebuilt:
 // it serves the calls the game makes, in memory (score, user, leaderboard/friends, avatar and thumbnail PNGs),
-// in the JSON that User.cs and myUser.cs read with JsonUtility. Any token of 2+ characters names a player.
+// in the JSON that User.cs and myUser.cs read with JsonUtility. Any token of 2+ characters names a player;
+// a player's own picture link, or none, can be set (SetPicture, or a line "picture TOKEN [LINK]").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,7 +20,7 @@ public class Server : IDisposable
 {
     const string PublicBase = "https://client.imnumbers.com/v1/";
 
-    class Player { public int Id, Score, UpdatedAt; public string Nickname; public bool Scored; }
+    class Player { public int Id, Score, UpdatedAt; public string Nickname, Picture; public bool Scored, OwnPicture; }
 
     readonly HttpListener listener = new HttpListener();
     readonly Dictionary<string, Player> byToken = new Dictionary<string, Player>();
@@ -29,6 +30,12 @@ public class Server : IDisposable
     public int Port { get; private set; }
     /// <summary>When set, every request answers 500 {"status":500}.</summary>
     public bool Refuse { get; set; }
+
+    /// <summary>A player's own picture: the link that the profile gives for both pictures, none when null.</summary>
+    public void SetPicture(string token, string link)
+    {
+        lock (players) { Player p = Get(token); p.OwnPicture = true; p.Picture = link; }
+    }
 
     public static int FreePort()
     {
@@ -150,8 +157,10 @@ public class Server : IDisposable
     // The opening brace and the id, nickname, avatar and thumbnail fields (no closing brace).
     static StringBuilder Profile(StringBuilder sb, Player p)
     {
-        return sb.Append("{\"id\":").Append(p.Id).Append(",\"nickname\":\"").Append(p.Nickname).Append('"')
-          .Append(",\"avatar\":\"").Append(PublicBase).Append("avatar/").Append(p.Id).Append(".png\"")
+        sb.Append("{\"id\":").Append(p.Id).Append(",\"nickname\":\"").Append(p.Nickname).Append('"');
+        string own = System.Text.Json.JsonSerializer.Serialize(p.Picture);
+        if (p.OwnPicture) return sb.Append(",\"avatar\":").Append(own).Append(",\"thumbnail\":").Append(own);
+        return sb.Append(",\"avatar\":\"").Append(PublicBase).Append("avatar/").Append(p.Id).Append(".png\"")
           .Append(",\"thumbnail\":\"").Append(PublicBase).Append("thumbnail/").Append(p.Id).Append(".png\"");
     }
 
@@ -226,12 +235,26 @@ public static class Program
     public static void Main(string[] args)
     {
         int port = args.Length > 0 ? int.Parse(args[0], CultureInfo.InvariantCulture) : 5055;
-        using (Server.Start(port))
+        using (Server server = Server.Start(port))
         {
             Console.WriteLine("NumbersServer on http://127.0.0.1:" + port + "/ (point the game at it: UNITY_WWW_HOSTS=client.imnumbers.com=127.0.0.1:" + port + ")");
             var done = new ManualResetEventSlim();
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; done.Set(); };
-            new Thread(() => { try { while (Console.In.ReadLine() != null) { } } catch { } done.Set(); }) { IsBackground = true }.Start();
+            // A line "picture TOKEN [LINK]" sets that player's own picture link, none without LINK.
+            new Thread(() =>
+            {
+                try
+                {
+                    string line;
+                    while ((line = Console.In.ReadLine()) != null)
+                    {
+                        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        if (w.Length > 1 && w[0] == "picture") server.SetPicture(w[1], w.Length > 2 ? w[2] : null);
+                    }
+                }
+                catch { }
+                done.Set();
+            }) { IsBackground = true }.Start();
             done.Wait();
         }
     }
