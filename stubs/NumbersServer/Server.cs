@@ -158,8 +158,11 @@ public class Server : IDisposable
     static StringBuilder Profile(StringBuilder sb, Player p)
     {
         sb.Append("{\"id\":").Append(p.Id).Append(",\"nickname\":\"").Append(p.Nickname).Append('"');
-        string own = System.Text.Json.JsonSerializer.Serialize(p.Picture);
-        if (p.OwnPicture) return sb.Append(",\"avatar\":").Append(own).Append(",\"thumbnail\":").Append(own);
+        if (p.OwnPicture)
+        {
+            string own = System.Text.Json.JsonSerializer.Serialize(p.Picture);
+            return sb.Append(",\"avatar\":").Append(own).Append(",\"thumbnail\":").Append(own);
+        }
         return sb.Append(",\"avatar\":\"").Append(PublicBase).Append("avatar/").Append(p.Id).Append(".png\"")
           .Append(",\"thumbnail\":\"").Append(PublicBase).Append("thumbnail/").Append(p.Id).Append(".png\"");
     }
