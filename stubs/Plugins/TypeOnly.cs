@@ -1,5 +1,5 @@
 // Type-only stand-ins for plug-ins that the scripts name but never call: the A* Pathfinding
-// project (the delegate files), Google Play Games and Google Play services (GraphMeshAdd.cs),
+// project (the delegate files), Google Play Games and Google Play services (PlayGamesApi.cs),
 // the dreamlo leaderboard (ScrLeaderboardManager) and SimpleJSON (ScrLeaderboardClient).
 namespace Pathfinding
 {

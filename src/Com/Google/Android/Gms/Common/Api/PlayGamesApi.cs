@@ -12,7 +12,7 @@ namespace Com.Google.Android.Gms.Common.Api
     /// </summary>
     public interface ResultCallback<R> where R : Com.Google.Android.Gms.Common.Api.Result
     {
-        void onResult(R arg_Result_1);
+        void onResult(R result);
     }
 }
 namespace Com.Google.Android.Gms.Games.Stats
@@ -22,7 +22,7 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// <summary>
         /// Returns a PendingResult, so the stats arrive asynchronously instead of on return.
         /// </summary>
-        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
     }
     public interface PlayerStats
     {
