@@ -89,8 +89,8 @@ public class ScrBlockManager : MonoBehaviour
 
     public Transform SelectBlock(int categoryNum)
     {
-        int billsNum = UnityEngine.Random.Range(0, blocksCategory[categoryNum].blocks.Length);
-        return blocksCategory[categoryNum].blocks[billsNum];
+        int blockNum = UnityEngine.Random.Range(0, blocksCategory[categoryNum].blocks.Length);
+        return blocksCategory[categoryNum].blocks[blockNum];
     }
 
     public void CreateBlock(Transform block)

@@ -48,7 +48,7 @@ public class ScrCameraController : MonoBehaviour
     public          float       _scale;
     public          float       _speed;
     private         float       Rx, Ry, Rz;
-    private         Quaternion    temp2;
+    private         Quaternion    noiseRotation;
 
 
     void Awake()
@@ -172,10 +172,10 @@ public class ScrCameraController : MonoBehaviour
     {
         // Rotates toward the current random target. Once there, new angles are picked within
         // ±scale degrees.
-        temp2 = Quaternion.Euler(Rx, Ry, Rz);
-        if (Vector3.Distance(tr.rotation.eulerAngles, temp2.eulerAngles) > 0.01f)
+        noiseRotation = Quaternion.Euler(Rx, Ry, Rz);
+        if (Vector3.Distance(tr.rotation.eulerAngles, noiseRotation.eulerAngles) > 0.01f)
         {
-            tr.rotation = Quaternion.RotateTowards(tr.rotation, temp2, speed * Time.deltaTime);
+            tr.rotation = Quaternion.RotateTowards(tr.rotation, noiseRotation, speed * Time.deltaTime);
         }
         else
         {
@@ -187,10 +187,10 @@ public class ScrCameraController : MonoBehaviour
 
     public void Camera_Noise(float scale, float speed, bool x, bool y, bool z)
     {
-        temp2 = Quaternion.Euler(Rx, Ry, Rz);
-        if (Vector3.Distance(tr.rotation.eulerAngles, temp2.eulerAngles) > 0.01f)
+        noiseRotation = Quaternion.Euler(Rx, Ry, Rz);
+        if (Vector3.Distance(tr.rotation.eulerAngles, noiseRotation.eulerAngles) > 0.01f)
         {
-            tr.rotation = Quaternion.RotateTowards(tr.rotation, temp2, speed * Time.deltaTime);
+            tr.rotation = Quaternion.RotateTowards(tr.rotation, noiseRotation, speed * Time.deltaTime);
         }
         else
         {

@@ -49,10 +49,9 @@ public class ScrChracterManager : MonoBehaviour
                 {
                     if (carsCategory[i].data.name == item.name)
                     {
-                        var temp = new Cars();
                         // Replaces the whole entry with a copy so isLock and paint come from the
                         // save; camo, a texture the save does not hold, keeps its configured value.
-                        temp = carsCategory[i].deepCopy();
+                        var temp = carsCategory[i].deepCopy();
                         temp.data.isLock = item.isLock;
                         temp.data.paint = item.paint;
                         carsCategory[i] = temp.deepCopy();

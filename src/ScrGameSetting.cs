@@ -51,7 +51,6 @@ public class ScrGameSetting : MonoBehaviour {
 		deviceResolutions[0].resolution.x = (int)deviceResolutions[1].resolution.x / 3;
 		deviceResolutions[0].resolution.y = (int)deviceResolutions[1].resolution.y / 3;
 
-		selectedResolutions = new Resolutions[3];
 		// Both fields point to the same array, so a change through one shows in the other.
 		selectedResolutions = deviceResolutions;
 		// The screen's own size, the last entry, is the one in use.

@@ -45,7 +45,6 @@ public class ScrWaveController : MonoBehaviour {
 	}
 
 	public void CreateWave() {
-		x = new List<int>();
 		x = ScrTools.RandomList(trafficRownPoints.Length);
 		selectedPoints.Clear();
 		rowSelect.Clear();
@@ -56,7 +55,6 @@ public class ScrWaveController : MonoBehaviour {
 		for(int i = 0; i < x.Count; i ++) {
 			rowSelect.Add(new RowSelect());
 		}
-		int n = 0;
 		y = new List<int>();
 		for(int i = 0; i < x.Count; i ++) {
 
@@ -106,7 +104,6 @@ public class ScrWaveController : MonoBehaviour {
 		if (!ScrLevelManager.instance) {
 			return;
 		}
-		rc = new List<int>();
 		rc = ScrTools.RandomList(ScrLevelManager.instance.currentSetting.trafficCar.Length);
 
 		int carIndex = 0;

@@ -86,14 +86,12 @@ public class gd_ScrBlockManager : MonoBehaviour {
 		g.SetActive(true);
 		g.transform.position = pos;
 		
-		BlocksStruct blocksStruct;
-		blocksStruct = new BlocksStruct();
+		BlocksStruct blocksStruct = new BlocksStruct();
 		blocksStruct.block = g;
 		blocksStruct.x = (int) pos.x;
 		blocksStruct.z = (int) pos.z;
 
 		
-		g.name = g.name;
 		blocksStruct.name = g.name;
 		
 		createdBlocks.Add(blocksStruct);
