@@ -96,20 +96,26 @@ public class gd_ScrBlockController : MonoBehaviour {
 					gd_ScrBlockManager.instance.createdBlocks.RemoveAt(i);
 				}
 			}
-			
-			Block b = new Block(gameObject.name, gameObject, 0, 0, 0);
-
-			// Pre-game blocks go back to both pools, so they can be reused in the game as well.
-			if (isBlockBeforStart) {
-				gd_ScrBlockManager.instance.blockBeforStart.Add(b);
-			} 
-
-			gd_ScrBlockManager.instance.blocksPrefab.Add(b);
-			ClearRoadBlocks();
-			// Deactivating stops Update, so the block is returned only once until it is placed
-			// again.
-			gameObject.SetActive(false);
+			ReturnToPool();
 		}
+	}
+
+	/// <summary>
+	/// Hands the block back to the manager's pools with its road blocks lowered, out of sight.
+	/// </summary>
+	public void ReturnToPool() {
+		Block b = new Block(gameObject.name, gameObject, 0, 0, 0);
+
+		// Pre-game blocks go back to both pools, so they can be reused in the game as well.
+		if (isBlockBeforStart) {
+			gd_ScrBlockManager.instance.blockBeforStart.Add(b);
+		} 
+
+		gd_ScrBlockManager.instance.blocksPrefab.Add(b);
+		ClearRoadBlocks();
+		// Deactivating stops Update, so the block is returned only once until it is placed
+		// again.
+		gameObject.SetActive(false);
 	}
 
 	void Update() {

@@ -138,14 +138,8 @@ public class gd_ScrBlockManager : MonoBehaviour {
 
 	public void ClearCreatedBlocks() {
 		foreach (BlocksStruct b in createdBlocks) {
-			// Hands the block back to its pools, as LodManager does, for the next run.
-			b.block.GetComponent<gd_ScrBlockController>().ClearRoadBlocks();
-			b.block.SetActive(false);
-			Block block = new Block(b.name, b.block, 0, 0, 0);
-			if (b.block.GetComponent<gd_ScrBlockController>().isBlockBeforStart) {
-				blockBeforStart.Add(block);
-			}
-			blocksPrefab.Add(block);
+			// Hands the block back to its pools for the next run.
+			b.block.GetComponent<gd_ScrBlockController>().ReturnToPool();
 		}
 		createdBlocks = new List<BlocksStruct>();
 	}
