@@ -436,13 +436,12 @@ public static class Scene
             Back(b, null);
 
         GameObject gdGui = Go("GdGuiManager");
-        gdGui.AddComponent<gd_ScrGuiManager>();
-        Button("GdQuitBtn", menu.transform, Call(gdGui.GetComponent<gd_ScrGuiManager>(), "QuitGame"));
+        Button("GdQuitBtn", menu.transform, Call(gdGui.AddComponent<gd_ScrGuiManager>(), "QuitGame"));
         Button("GoToSceneBtn", menu.transform, Call(Go("SceneLoader").AddComponent<ScrGoToScene>(), "GotoScene"));
-        Button("OtherAppsBtn", menu.transform, Call(Go("OtherApps").AddComponent<OtherAppsWindow>(), "OpenTestOtherAppsPage"));
-        OtherAppsWindow apps = Find<OtherAppsWindow>("OtherApps");
+        OtherAppsWindow apps = Go("OtherApps").AddComponent<OtherAppsWindow>();
         apps.developerURI = "market://search?q=pub:Developer";
         apps.marketPackage = "com.android.vending";
+        Button("OtherAppsBtn", menu.transform, Call(apps, "OpenTestOtherAppsPage"));
         Go("WebTools").AddComponent<ScrWebTools>();
         GameObject sideRoad = SideRoad();
         SmallParts(cam, topBar.transform, settingPanel.transform, gameOver.transform, gm.coinAudioClip);
